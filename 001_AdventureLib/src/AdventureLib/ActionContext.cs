@@ -1,0 +1,9 @@
+namespace AdventureLib
+{
+    public enum EActionContextDisplayType
+    {
+        Keyboard,
+        GamePad,
+        Touch,
+    }
+}

@@ -1,0 +1,13 @@
+using AdventureLib;
+
+namespace Alone
+{
+	public class StairsDown : Door
+	{
+		public StairsDown() : base("StairsDown")
+		{
+			ActionString = "Go Downstairs";
+			DoorSound = "Ladder";
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using AdventureLib;
+using PixelEngine;
+
+namespace Alone
+{
+	public class ComicBook : InventoryItem
+	{
+		public ComicBook()
+            : base("ComicBook")
+		{
+            Name = "Comic Book";
+		}
+	}
+}

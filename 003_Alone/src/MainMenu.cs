@@ -1,0 +1,13 @@
+using PixelEngine;
+
+namespace Alone
+{
+    public enum EBrotherBehavior
+    {
+        StayPut,
+        Wander,
+        FindObject,
+        FollowAndTalk,
+        Read
+    };
+}

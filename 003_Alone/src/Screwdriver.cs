@@ -1,0 +1,14 @@
+using AdventureLib;
+using PixelEngine;
+
+namespace Alone
+{
+    public class Screwdriver : InventoryItem
+    {
+        public Screwdriver()
+            : base("Screwdriver")
+        {
+            Name = "Screwdriver";
+        }
+    }
+}

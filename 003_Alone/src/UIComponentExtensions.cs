@@ -1,0 +1,10 @@
+namespace Alone
+{
+    internal enum EFadeState
+    {
+        In,
+        Show,
+        Out,
+        Between
+    }
+}
