@@ -70,6 +70,16 @@ namespace PixelEngine
             spriteSubRectangle.Height = spriteHeight;
         }
 
+        public void AddSequence(string name, int[] frames)
+        {
+            AddSequence(name, frames, 0, false, null);
+        }
+
+        public void AddSequence(string name, int[] frames, float animationSpeed)
+        {
+            AddSequence(name, frames, animationSpeed, false, null);
+        }
+
         public void AddSequence(string name, int[] frames, float animationSpeed, bool loop)
         {
             AddSequence(name, frames, animationSpeed, loop, null);

@@ -528,6 +528,16 @@ namespace Alone
             }
         }
 
+        public void ShowUpsell(string text)
+        {
+            PauseGame();
+            ShowPopup(text + "\nin the trial version!\n\n" +
+                "Purchase the full game to explore\n" +
+                "the whole house.",
+                new DialogInput { Text = "Not Now", ButtonName = "ContinueOrBack", Action = ResumeGame, CloseOnInput = true },
+                new DialogInput { Text = "Purchase", ButtonName = "PurchaseGame", Action = PurchaseGame, CloseOnInput = false });
+        }
+
         public void ShowUpstairsUpsell()
         {
             ShowUpsell("Uh oh - you can't go upstairs");

@@ -8,15 +8,6 @@ using System.Collections.Generic;
 
 namespace Alone
 {
-    public enum EBrotherBehavior
-    {
-        StayPut,
-        FollowAndTalk,
-        Wander,
-        FindObject,
-        Read
-    }
-
     public class Brother : MovingActor
     {
         private float RunSpeed = 10 * PixGame.PixelScale;

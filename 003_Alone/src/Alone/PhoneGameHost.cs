@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using PixelEngine;
 using AdventureLib;
@@ -77,9 +76,9 @@ namespace Alone
 
         public override bool HandleTouch(PixTouch touch)
         {
-            if (touch.TouchState == EPixTouchState.Ended ||
-                touch.TouchState == EPixTouchState.Holding ||
-                touch.TouchState == EPixTouchState.Started)
+            if (touch.TouchState == EPixTouchState.Released ||
+                touch.TouchState == EPixTouchState.Held ||
+                touch.TouchState == EPixTouchState.Pressed)
             {
                 pressed = true;
             }

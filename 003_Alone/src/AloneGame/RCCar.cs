@@ -36,7 +36,7 @@ namespace Alone
             AloneGame.Instance.Player.ControllingCar = true;
             AloneGame.Instance.CameraFocusEntity = this;
 
-            AloneGame.Instance.Player.SayText("");
+            AloneGame.Instance.Player.SayText("", 0);
             AloneGame.Instance.Player.Animation.PlaySequence("ControlCar");
             AloneGame.Instance.Player.DX = 0;
 

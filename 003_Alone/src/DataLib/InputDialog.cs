@@ -61,7 +61,7 @@ namespace Alone
             this.contents = contents;
 
             HorizontalAlignment = EHorizontalAlignment.Center;
-            VerticalAlignment = EVerticalAlignment.Middle;
+            VerticalAlignment = EVerticalAlignment.Center;
 
             if (backgroundImage != null)
             {         

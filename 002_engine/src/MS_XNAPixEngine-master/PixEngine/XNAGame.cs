@@ -217,7 +217,7 @@ namespace PixelEngine
             Guide.ShowMarketplace(PlayerIndex.One);
         }
 
-        protected override void OnExiting(Object sender, EventArgs args)
+        protected override void OnExiting(Object sender, ExitingEventArgs args)
         {
             base.OnExiting(sender, args);
 

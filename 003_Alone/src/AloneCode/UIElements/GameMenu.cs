@@ -26,7 +26,7 @@ namespace Alone
         {
 			this.exitAction = exitAction;
             this.HorizontalAlignment = EHorizontalAlignment.Center;
-            this.VerticalAlignment = EVerticalAlignment.Middle;
+            this.VerticalAlignment = EVerticalAlignment.Center;
 
 			foreach (GameMenuItem menuItem in menuItems)
 			{

@@ -30,7 +30,7 @@ namespace Alone
 		public GameMenuItem()
 		{
 			this.HorizontalAlignment = EHorizontalAlignment.Stretch;
-			this.VerticalAlignment = EVerticalAlignment.Middle;
+			this.VerticalAlignment = EVerticalAlignment.Center;
 		}
 	}
 }

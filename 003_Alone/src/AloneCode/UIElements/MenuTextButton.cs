@@ -14,12 +14,12 @@ namespace Alone
 		public MenuTextButton(string text, Action selectAction)
 		{
 			this.selectAction = selectAction;
-			this.VerticalAlignment = EVerticalAlignment.Middle;
+			this.VerticalAlignment = EVerticalAlignment.Center;
 			this.HorizontalAlignment = EHorizontalAlignment.Stretch;
 			
 			this.Child = new TextBlock() { 
 				Text = text,
-				VerticalAlignment = EVerticalAlignment.Middle,
+				VerticalAlignment = EVerticalAlignment.Center,
 				HorizontalAlignment = EHorizontalAlignment.Stretch,
 				VerticalPadding = PixGame.PixelScale * 3,
 				HorizontalPadding = PixGame.PixelScale * 2
@@ -30,9 +30,9 @@ namespace Alone
 
 		public override bool HandleTouch(PixTouch touch)
 		{
-			if (touch.TouchState == EPixTouchState.Down
+			if (touch.TouchState == EPixTouchState.Held
 				|| touch.TouchState == EPixTouchState.Moved
-				|| touch.TouchState == EPixTouchState.New)
+				|| touch.TouchState == EPixTouchState.Pressed)
 			{
 				pressed = true;
 			}

@@ -1,0 +1,19 @@
+using Microsoft.Xna.Framework.Input.Touch;
+
+namespace Alone
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            // The mouse is the phone's finger.
+            TouchPanel.EnableMouseTouchPoint = true;
+            TouchPanel.EnableMouseGestures = true;
+
+            using (PhoneGameHost host = new PhoneGameHost())
+            {
+                host.Run();
+            }
+        }
+    }
+}
