@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PixelEngine;
 using AdventureLib;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Phone.Tasks;
 
@@ -48,6 +49,131 @@ namespace Alone
 
             TouchPanel.EnabledGestures = GestureType.Tap | GestureType.DoubleTap | GestureType.Hold |
                 GestureType.FreeDrag | GestureType.Pinch | GestureType.Flick;
+        }
+
+        private static readonly string[] imageNames = new string[]
+        {
+            "ArrowLeft", "ArrowRight", "AtticDarkness", "AtticDarknessOpen", "BackRoomBack", "BackRoomBasement",
+            "BackRoomFront", "Backyard", "Bed", "BedParents", "Bedroom", "BedroomBrother", "BedroomParents",
+            "BrarafenSoftware", "Brother", "BrotherBed", "BrotherPyjamas", "BusTire", "Car", "Chair", "ChairCenter",
+            "ChairLeft", "ChairRight", "ClothesDryer", "Cloud1", "Cloud2", "ComicBook", "Crates", "Cupboard", "Dad",
+            "Detergent", "DiningRoom", "DiningTable", "Dog", "DogHouse", "Door", "Dresser", "EndTable", "FlowerBush",
+            "Fridge", "FrontFence", "FrontStreet", "FrontYard", "Furnace", "Garage", "GarageDoor", "Girl", "GirlOnBus",
+            "GrandfatherClock", "Hallway", "HouseWallBack", "HouseWallFront", "Key", "KidsOnBus", "Kitchen",
+            "KitchenShelf", "Kitten", "KittyBed", "KungFuPoster", "Ladder", "Lamp", "LaundryRoom", "Lawnmower",
+            "LeftStreet", "LivingRoom", "Mom", "Neighbor", "PaintingFamily", "PaintingGirlBedroom", "PaintingSunset",
+            "PopupOutlineLarge", "Porch", "PorchFence", "Pyjamas", "RCCar", "RoofLeft", "RoofOutsideBack",
+            "RoofOutsideFront", "RoofRight", "SatteliteDish", "Schoolbus", "Screwdriver", "Shelves", "SideDoor",
+            "SideDoorOpen", "SideWindow", "Sink", "Smoke", "Sprinkler", "StairsDown", "StairsUp", "Steak", "Stove",
+            "TV", "Table", "Trapdoor", "Tree", "Underground", "Vase", "WallSwitch", "WashingMachine", "Window",
+            "WindowOpen", "WindowOutside", "WineBottle", "Yarn", "Z"
+        };
+
+        private static readonly string[] soundNames = new string[]
+        {
+            "Bus", "BusStop", "Click", "ClothesDryer", "DefaultItem", "DogBark", "Faucet", "GarageDoor", "GlassBreak",
+            "Ladder", "LadderExtend", "Lawnmower", "LawnmowerSputter", "MenuBack", "MenuMove", "MenuSelect", "Meow1",
+            "Meow2", "MomPhone", "OpenDoor", "OpenWindow", "RemoteCar", "SatteliteBreak", "Snoring", "Spark",
+            "Sprinkler", "Static", "Step", "TVAd", "TVNews", "TVSitcom", "Tick", "TimerRing", "TimerRingHigh", "Tock",
+            "WashingMachine", "WaterPour", "WineBottle", "Zipper"
+        };
+
+        public override void LoadContent()
+        {
+            base.LoadContent();
+
+            DefaultImagePath = "Textures";
+            DefaultSoundPath = "Sounds";
+            DefaultMusicPath = "Music";
+            DefaultFontPath = "Fonts";
+
+            foreach (string imageName in imageNames)
+            {
+                AddImage(imageName);
+            }
+            foreach (string soundName in soundNames)
+            {
+                AddSound(soundName);
+            }
+            AddFont("LargeFont");
+            DefaultFont = AddFont("Speech");
+
+            // The phone's Back button drives the pause menu, menus and dialogs; touch buttons press the other names.
+            InputManager.AddMapping("Interact", new ButtonMapping(Buttons.A));
+            InputManager.AddMapping("Item", new ButtonMapping(Buttons.X));
+            InputManager.AddMapping("Left", new ButtonMapping(Buttons.DPadLeft, Buttons.LeftThumbstickLeft));
+            InputManager.AddMapping("Right", new ButtonMapping(Buttons.DPadRight, Buttons.LeftThumbstickRight));
+            InputManager.AddMapping("PauseGame", new ButtonMapping(Buttons.Back, Buttons.Start));
+            InputManager.AddMapping("Interrupt", new ButtonMapping(Buttons.A, Buttons.Start));
+            InputManager.AddMapping("MenuSelect", new ButtonMapping(Buttons.A));
+            InputManager.AddMapping("MenuBack", new ButtonMapping(Buttons.Back, Buttons.B));
+            InputManager.AddMapping("MenuNext", new ButtonMapping(Buttons.DPadDown, Buttons.LeftThumbstickDown));
+            InputManager.AddMapping("MenuPrevious", new ButtonMapping(Buttons.DPadUp, Buttons.LeftThumbstickUp));
+            InputManager.AddMapping("MenuLeft", new ButtonMapping(Buttons.DPadLeft, Buttons.LeftThumbstickLeft));
+            InputManager.AddMapping("MenuRight", new ButtonMapping(Buttons.DPadRight, Buttons.LeftThumbstickRight));
+            InputManager.AddMapping("ContinueOrBack", new ButtonMapping(Buttons.Back, Buttons.B));
+            InputManager.AddMapping("PurchaseGame", new ButtonMapping(Buttons.X));
+            InputManager.AddMapping("RateGame", new ButtonMapping(Buttons.X));
+            InputManager.AddMapping("MoreGames", new ButtonMapping(Buttons.Y));
+            InputManager.AddMapping("VistWebsite", new ButtonMapping(Buttons.X));
+
+            baseDock = new Dock();
+            fadeOverlay = new UIElement() { HorizontalAlignment = EHorizontalAlignment.Stretch, VerticalAlignment = EVerticalAlignment.Stretch };
+            baseDock.Children.Add(fadeOverlay);
+            LetterBox = new LetterBox() { Visible = false };
+            baseDock.Children.Add(LetterBox);
+
+            actionContextDisplay = new ActionContextDisplay(GetFont("Speech"), PixColor.Yellow, PixColor.White,
+                UseTouchInput ? EActionContextDisplayType.Touch : EActionContextDisplayType.GamePad)
+            {
+                HorizontalAlignment = EHorizontalAlignment.Center,
+                VerticalAlignment = EVerticalAlignment.Top
+            };
+            baseDock.Children.Add(actionContextDisplay);
+
+            inputButtonDock = new Dock() { Visible = false };
+            HorizontalStack moveButtons = new HorizontalStack() { VerticalAlignment = EVerticalAlignment.Bottom };
+            moveButtons.Children.Add(new ArrowTouchButton("Left") { Child = new ImageElement("ArrowLeft"), HorizontalPadding = 10, VerticalPadding = 10 });
+            moveButtons.Children.Add(new ArrowTouchButton("Right") { Child = new ImageElement("ArrowRight"), HorizontalPadding = 10, VerticalPadding = 10 });
+            inputButtonDock.Children.Add(moveButtons);
+            HorizontalStack actionButtons = new HorizontalStack() { HorizontalAlignment = EHorizontalAlignment.Right, VerticalAlignment = EVerticalAlignment.Bottom };
+            actionButtons.Children.Add(new TextTouchButton("Interact") { HorizontalPadding = 10, VerticalPadding = 10 });
+            actionButtons.Children.Add(new TextTouchButton("Item") { HorizontalPadding = 10, VerticalPadding = 10 });
+            inputButtonDock.Children.Add(actionButtons);
+            baseDock.Children.Add(inputButtonDock);
+
+            purchaseMenuItem = new GameMenuItem() { Name = "Purchase Full Game", SelectAction = PurchaseGame };
+            rateGameItem = new GameMenuItem() { Name = "Rate Game", SelectAction = RateGame };
+            pauseMenu = new GameMenu(new List<GameMenuItem>
+            {
+                new GameMenuItem() { Name = "Resume", SelectAction = HidePauseMenu },
+                purchaseMenuItem,
+                rateGameItem,
+                new GameMenuItem() { Name = "More Games", SelectAction = () => PushGameState("OtherGames", false) },
+                new GameMenuItem() { Name = "About", SelectAction = ShowAbout },
+                new GameMenuItem() { Name = "Exit", SelectAction = ShowExitConfirmation }
+            }, HidePauseMenu);
+            pauseMenuStack = new BackPopStack()
+            {
+                HorizontalAlignment = EHorizontalAlignment.Center,
+                VerticalAlignment = EVerticalAlignment.Center,
+                Visible = false
+            };
+            baseDock.Children.Add(pauseMenuStack);
+
+            // A tap anywhere else skips the logo and the intro.
+            baseDock.Children.Add(new TouchButton("Interrupt") { HorizontalAlignment = EHorizontalAlignment.Stretch, VerticalAlignment = EVerticalAlignment.Stretch });
+
+            UserInterface.RootUIElement = baseDock;
+            UserInterface.ActiveInputUIElement = baseDock;
+
+            endingSequence = new EndingSequence();
+
+            AddGameState("Logo", new BrarafenLogoState());
+            AddGameState("Intro", new IntroGameState());
+            AddGameState("InGame", new InGameState());
+            AddGameState("OtherGames", new OtherGamesState());
+            SetGameState("Logo");
         }
 
         public EScreenSize ScreenSize

@@ -6,12 +6,12 @@ namespace Alone
     {
         public static void Main()
         {
-            // The mouse is the phone's finger.
-            TouchPanel.EnableMouseTouchPoint = true;
-            TouchPanel.EnableMouseGestures = true;
-
             using (PhoneGameHost host = new PhoneGameHost())
             {
+                // The mouse is the phone's finger.
+                TouchPanel.EnableMouseTouchPoint = true;
+                TouchPanel.EnableMouseGestures = true;
+
                 host.Run();
             }
         }

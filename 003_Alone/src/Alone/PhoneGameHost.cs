@@ -44,7 +44,7 @@ namespace Alone
             }
             else
             {                        
-                if (PhoneApplicationService.Current.StartupMode == StartupMode.Launch)
+                if (PhoneApplicationService.Current.StartupMode == StartupMode.Activate)
                 {
                     AloneGame.Instance.LoadPhoneStore();
                 }

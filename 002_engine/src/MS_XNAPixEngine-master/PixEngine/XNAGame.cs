@@ -325,17 +325,24 @@ namespace PixelEngine
 
         public PixImage LoadImage(string name, string imagePath)
         {
-            return new PixImage(ActiveContentManager.Load<Texture2D>(imagePath));
+            using (SysIO.Stream stream = OpenContentStream(imagePath + ".png"))
+            {
+                return new PixImage(Texture2D.FromStream(GraphicsDevice, stream));
+            }
         }
 
         public PixSound LoadSound(string name, string soundPath)
         {
-            return new PixSound(name, ActiveContentManager.Load<SoundEffect>(soundPath));
+            using (SysIO.Stream stream = OpenContentStream(soundPath + ".wav"))
+            {
+                return new PixSound(name, SoundEffect.FromStream(stream));
+            }
         }
 
         public PixMusic LoadMusic(string name, string musicPath)
         {
-            return new PixMusic(name, ActiveContentManager.Load<Song>(musicPath));
+            string songPath = ContentPath.Combine(AppContext.BaseDirectory, ActiveContentManager.RootDirectory, musicPath + ".ogg");
+            return new PixMusic(name, Song.FromUri(name, new Uri(songPath.Replace('\\', '/'))));
         }
 
         public PixFont LoadFont(string name, string fontPath)

@@ -1,0 +1,80 @@
+using System;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Alone;
+using PixelEngine;
+using Xunit;
+
+namespace Alone.Tests
+{
+    // One real PhoneGameHost for the whole run (MonoGame allows one Game at a time); needs a display (xvfb-run).
+    public class GameFixture : IDisposable
+    {
+        public PhoneGameHost Host { get; private set; }
+
+        public GameFixture()
+        {
+            Host = new PhoneGameHost();
+            Host.RunOneFrame();
+        }
+
+        public AloneGame Game
+        {
+            get { return AloneGame.Instance; }
+        }
+
+        // Steps the game as the host does, with a fixed frame time, and draws the last frame.
+        public void Step(float seconds, float frameSeconds = 1f / 30)
+        {
+            for (float t = 0; t < seconds; t += frameSeconds)
+            {
+                Game.Update(frameSeconds);
+            }
+            Host.RunOneFrame();
+        }
+
+        public bool StepUntil(Func<bool> done, float maxSeconds)
+        {
+            for (float t = 0; t < maxSeconds && !done(); t += 0.1f)
+            {
+                Step(0.1f);
+            }
+            return done();
+        }
+
+        // A press from a touch button: held this frame, "pressed" on the next update.
+        public void Press(string name)
+        {
+            PixGameBase.InputManager.AddPressed(name);
+            Game.Update(1f / 30);
+            Game.Update(1f / 30);
+        }
+
+        // A finger held on the screen at (x, y) for the given time, then lifted: what the mouse does in a user's run.
+        public void Touch(float x, float y, float seconds)
+        {
+            MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static,
+                new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) });
+            Vector2 position = new Vector2(x, y);
+            addEvent.Invoke(null, new object[] { 1, TouchLocationState.Pressed, position });
+            for (float t = 0; t < seconds; t += 1f / 30)
+            {
+                Game.Update(1f / 30);
+                addEvent.Invoke(null, new object[] { 1, TouchLocationState.Moved, position });
+            }
+            addEvent.Invoke(null, new object[] { 1, TouchLocationState.Released, position });
+            Step(0.2f);
+        }
+
+        public void Dispose()
+        {
+            Host.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}

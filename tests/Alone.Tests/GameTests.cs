@@ -1,0 +1,185 @@
+using System.Reflection;
+using AdventureLib;
+using Microsoft.Phone.Shell;
+using Microsoft.Xna.Framework;
+using PixelEngine;
+using Xunit;
+
+namespace Alone.Tests
+{
+    // Jobs 1-4 and 10-13: the game run through the real PhoneGameHost.
+    [Collection("Game")]
+    public class GameTests
+    {
+        private GameFixture fixture;
+        private AloneGame game;
+
+        public GameTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            game = fixture.Game;
+            while (game.NumPopups > 0)
+            {
+                game.ClosePopup();
+            }
+            if (game.UserInterface.ActiveInputUIElement is GameMenu)
+            {
+                game.HidePauseMenu();
+            }
+            game.ResumeGame();
+            fixture.Step(0.1f);
+        }
+
+        // Each start adds looping sounds that only end with the program: start the game only when it isn't running.
+        private void StartPlaying()
+        {
+            if (game.CurrentGameState != "InGame")
+            {
+                game.SetGameState("InGame");
+                fixture.Step(0.5f);
+            }
+        }
+
+        [Fact]
+        public void StartLoadsContentAndBuildsTheScreen()
+        {
+            Assert.Equal(6 * 7 * 5, game.GetImage("Girl").Width);
+            Assert.NotNull(game.GetFont("LargeFont"));
+            Assert.NotNull(game.GetGameState("Logo"));
+            Assert.Same(game.UserInterface.RootUIElement, game.UserInterface.ActiveInputUIElement);
+        }
+
+        [Fact]
+        public void LogoRunsIntoTheIntroOrIsSkippedByATap()
+        {
+            game.SetGameState("Logo");
+            Assert.True(fixture.StepUntil(() => game.CurrentGameState == "Intro", 12));
+
+            game.SetGameState("Logo");
+            fixture.Step(0.5f);
+            fixture.Press("Interrupt");
+            Assert.Equal("Intro", game.CurrentGameState);
+        }
+
+        [Fact]
+        public void IntroRunsIntoTheGameOrIsSkippedByATap()
+        {
+            game.SetGameState("Intro");
+            Assert.True(fixture.StepUntil(() => game.CurrentGameState == "InGame", 60));
+            Assert.Equal("FrontStreet", RoomName(game.CurrentRoom));
+
+            game.SetGameState("Intro");
+            fixture.Step(0.5f);
+            fixture.Press("Interrupt");
+            Assert.Equal("InGame", game.CurrentGameState);
+        }
+
+        private string RoomName(Room room)
+        {
+            foreach (string name in new[] { "FrontStreet", "FrontYard", "LeftStreet" })
+            {
+                if (game.GetRoom(name) == room)
+                {
+                    return name;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void TouchButtonsWalkThePlayerAndTheCameraFollowsIntoTheNextRoom()
+        {
+            StartPlaying();
+            float startX = game.Player.X;
+            float startCamera = game.CameraX;
+            Assert.True(game.Player.Speaking);
+
+            // The right arrow sits second from the left at the bottom of the screen.
+            fixture.Touch(160, 440, 8);
+            fixture.Step(2);
+
+            Assert.True(game.Player.X > startX + 100, game.Player.X + " " + startX);
+            Assert.True(game.CameraX > startCamera);
+            Assert.Equal("FrontYard", RoomName(game.CurrentRoom));
+        }
+
+        [Fact]
+        public void BackShowsThePauseMenuAndBackAgainResumes()
+        {
+            StartPlaying();
+            fixture.Press("PauseGame");
+            Assert.True(game.Paused);
+            Assert.IsType<GameMenu>(game.UserInterface.ActiveInputUIElement);
+
+            fixture.Press("MenuBack");
+            Assert.False(game.Paused);
+            Assert.Same(game.UserInterface.RootUIElement, game.UserInterface.ActiveInputUIElement);
+        }
+
+        [Fact]
+        public void LosingTheWindowPausesTheGame()
+        {
+            StartPlaying();
+            game.LostControl();
+            Assert.True(game.Paused);
+            Assert.IsType<GameMenu>(game.UserInterface.ActiveInputUIElement);
+            game.HidePauseMenu();
+        }
+
+        [Fact]
+        public void MoreGamesFromThePauseMenuReturnsToTheSameGame()
+        {
+            StartPlaying();
+            AlonePlayer player = game.Player;
+            game.ShowPauseMenu(false);
+            ((GameMenu)game.UserInterface.ActiveInputUIElement).SelectIndex(3, false);
+            fixture.Press("MenuSelect");
+            Assert.Equal("OtherGames", game.CurrentGameState);
+            Assert.IsType<OtherGamesDisplay>(game.UserInterface.RootUIElement);
+
+            fixture.Press("MenuRight");
+            fixture.Press("MenuBack");
+            Assert.Equal("InGame", game.CurrentGameState);
+            Assert.Same(player, game.Player);
+            Assert.IsType<GameMenu>(game.UserInterface.ActiveInputUIElement);
+            game.HidePauseMenu();
+        }
+
+        [Fact]
+        public void PopupButtonsRunTheirActionAndCloseOrStay()
+        {
+            int ran = 0;
+            game.ShowPopup("Test", new DialogInput { Text = "Stay", ButtonName = "RateGame", Action = () => ran++, CloseOnInput = false },
+                new DialogInput { Text = "Go", ButtonName = "ContinueOrBack", Action = () => ran++ });
+
+            fixture.Press("RateGame");
+            Assert.Equal(1, ran);
+            Assert.Equal(1, game.NumPopups);
+
+            fixture.Press("ContinueOrBack");
+            Assert.Equal(2, ran);
+            Assert.Equal(0, game.NumPopups);
+        }
+
+        [Fact]
+        public void ResumingATombstonedGameRestartsItWithWelcomeBack()
+        {
+            game.SetGameState("Logo");
+            typeof(PhoneGameHost).GetField("activated", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fixture.Host, false);
+            PhoneApplicationService.Current.StartupMode = StartupMode.Activate;
+            try
+            {
+                typeof(PhoneGameHost).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(fixture.Host, new object[] { fixture.Host, System.EventArgs.Empty });
+            }
+            finally
+            {
+                PhoneApplicationService.Current.StartupMode = StartupMode.Launch;
+            }
+
+            Assert.Equal("InGame", game.CurrentGameState);
+            Assert.Equal(1, game.NumPopups);
+            Assert.True(game.Paused);
+        }
+    }
+}
