@@ -11,6 +11,7 @@ namespace Alone
                 // The mouse is the phone's finger.
                 TouchPanel.EnableMouseTouchPoint = true;
                 TouchPanel.EnableMouseGestures = true;
+                host.Components.Add(new PhoneTouchScreen(host));
 
                 host.Run();
             }
