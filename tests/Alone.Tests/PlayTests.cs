@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework.GamerServices;
+using PixelEngine;
+using Xunit;
+
+namespace Alone.Tests
+{
+    // Jobs 9 and 10: the pause menu's items and the trial gate, through the real PhoneGameHost.
+    [Collection("Game")]
+    public class PlayTests
+    {
+        private GameFixture fixture;
+        private AloneGame game;
+
+        public PlayTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            game = fixture.Game;
+            while (game.NumPopups > 0)
+            {
+                game.ClosePopup();
+            }
+            if (game.UserInterface.ActiveInputUIElement is GameMenu)
+            {
+                game.HidePauseMenu();
+            }
+            game.ResumeGame();
+            if (game.CurrentGameState != "InGame")
+            {
+                game.SetGameState("InGame");
+            }
+            fixture.Step(0.2f);
+        }
+
+        private string Printed(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        private void Activate()
+        {
+            typeof(PhoneGameHost).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(fixture.Host, new object[] { fixture.Host, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void PauseMenuItemsOpenTheirDialogsAndSkipTheHiddenOne()
+        {
+            game.ShowPauseMenu(false);
+            GameMenu menu = (GameMenu)game.UserInterface.ActiveInputUIElement;
+
+            fixture.Press("MenuNext");
+            Assert.Equal(1, menu.SelectedIndex);
+            Assert.Contains("store", Printed(() => fixture.Press("MenuSelect")));
+            Assert.True(game.IsTrialMode);
+
+            // Rate Game is hidden in the trial: the selection jumps over it.
+            fixture.Press("MenuNext");
+            Assert.Equal(3, menu.SelectedIndex);
+
+            fixture.Press("MenuNext");
+            fixture.Press("MenuSelect");
+            Assert.Equal(1, game.NumPopups);
+            Assert.Contains("http://wp7.brightkettle.example", Printed(() => fixture.Press("VistWebsite")));
+            fixture.Press("ContinueOrBack");
+            Assert.Equal(0, game.NumPopups);
+            Assert.Same(menu, game.UserInterface.ActiveInputUIElement);
+
+            fixture.Press("MenuNext");
+            fixture.Press("MenuSelect");
+            Assert.Equal(1, game.NumPopups);
+            fixture.Press("ContinueOrBack");
+            Assert.True(game.Paused);
+
+            fixture.Press("MenuNext");
+            Assert.Equal(0, menu.SelectedIndex);
+            fixture.Press("MenuSelect");
+            Assert.False(game.Paused);
+        }
+
+        [Fact]
+        public void TrialStairsShowTheUpsellUntilTheStoreSaysPaid()
+        {
+            BackRoomFront backRoom = (BackRoomFront)game.GetRoom("BackRoomFront");
+            backRoom.StairsDown.Interact(game.Player);
+            Assert.Equal(1, game.NumPopups);
+            Assert.True(game.Paused);
+            Assert.Contains("store", Printed(() => fixture.Press("PurchaseGame")));
+            Assert.Equal(1, game.NumPopups);
+            Assert.True(game.IsTrialMode);
+
+            game.LostControl();
+            Guide.IsTrialMode = false;
+            try
+            {
+                Activate();
+                Assert.False(game.IsTrialMode);
+                Assert.Null(backRoom.StairsDown.OpenAction);
+                Assert.Equal(1, game.NumPopups);
+                fixture.Press("ContinueOrBack");
+                Assert.False(game.Paused);
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+                Activate();
+            }
+            Assert.True(game.IsTrialMode);
+        }
+    }
+}
