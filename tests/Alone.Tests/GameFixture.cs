@@ -17,6 +17,13 @@ namespace Alone.Tests
         {
             Host = new PhoneGameHost();
             Host.RunOneFrame();
+
+            // A player starts the game once; the tests start it many times, and each start leaves the looping
+            // sounds of the world it replaced playing. Give those sounds room for all the starts of a run.
+            foreach (string sound in new[] { "Lawnmower", "MomPhone", "TVNews", "TVSitcom", "TVAd", "Static", "Sprinkler", "Snoring", "Faucet" })
+            {
+                Game.AddSound(sound, "Sounds/" + sound, 50);
+            }
         }
 
         public AloneGame Game

@@ -30,7 +30,6 @@ namespace Alone.Tests
             fixture.Step(0.1f);
         }
 
-        // Each start adds looping sounds that only end with the program: start the game only when it isn't running.
         private void StartPlaying()
         {
             if (game.CurrentGameState != "InGame")
@@ -98,7 +97,7 @@ namespace Alone.Tests
             fixture.Touch(160, 440, 8);
             fixture.Step(2);
 
-            Assert.True(game.Player.X > startX + 100, game.Player.X + " " + startX);
+            Assert.True(game.Player.X > startX + 100);
             Assert.True(game.CameraX > startCamera);
             Assert.Equal("FrontYard", RoomName(game.CurrentRoom));
         }

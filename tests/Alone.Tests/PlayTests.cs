@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 9 and 10: the pause menu's items and the trial gate, through the real PhoneGameHost.
+    // Jobs 8, 9 and 10: the ending, the trial gate and the pause menu's items, through the real PhoneGameHost.
     [Collection("Game")]
     public class PlayTests
     {
@@ -119,6 +119,23 @@ namespace Alone.Tests
                 Activate();
             }
             Assert.True(game.IsTrialMode);
+        }
+    
+
+        [Fact]
+        public void EndingFadesRunsTheCreditsAndOffersExitRateAndMoreGames()
+        {
+            game.EndGame();
+            Assert.True(fixture.StepUntil(() => game.NumPopups == 1, 120));
+
+            Assert.Contains("review", Printed(() => fixture.Press("RateGame")));
+            Assert.Contains("http://", Printed(() => fixture.Press("MoreGames")));
+            Assert.Equal(1, game.NumPopups);
+
+            // Exit Game ends the program; here the game is started again for the other tests instead.
+            game.ClosePopup();
+            game.SetGameState("InGame");
+            fixture.Step(0.2f);
         }
     }
 }
