@@ -2,12 +2,13 @@ using System;
 using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework.GamerServices;
+using AdventureLib;
 using PixelEngine;
 using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 8, 9 and 10: the ending, the trial gate and the pause menu's items, through the real PhoneGameHost.
+    // Jobs 5, 6, 8, 9 and 10: action context, items, the ending, the trial gate and the pause menu, through the real PhoneGameHost.
     [Collection("Game")]
     public class PlayTests
     {
@@ -136,6 +137,34 @@ namespace Alone.Tests
             game.ClosePopup();
             game.SetGameState("InGame");
             fixture.Step(0.2f);
+        }
+    
+
+        [Fact]
+        public void TakeTheSteakFromTheFridgeAndDropItSoItBouncesAndLands()
+        {
+            AlonePlayer player = game.Player;
+            Room kitchen = game.GetRoom("Kitchen");
+            player.DX = 0;
+            player.X = kitchen.EndX - PixGame.PixelScale * 23;
+            player.Y = kitchen.FloorMid - player.Height;
+            fixture.Step(0.5f);
+            Assert.True(game.ActionContextDisplay.Visible);
+
+            fixture.Press("Interact");
+            fixture.Press("Item");
+            InventoryItem steak = player.Item;
+            Assert.Equal("Steak", steak.Name);
+
+            player.X = kitchen.StartX + PixGame.PixelScale * 2;
+            fixture.Step(0.5f);
+            fixture.Press("Item");
+            Assert.Null(player.Item);
+            Assert.True(steak.DY < 0);
+
+            fixture.Step(3);
+            Assert.InRange(steak.Y + steak.Height, steak.FloorLevel - 2, steak.FloorLevel);
+            Assert.True(System.Math.Abs(steak.DX) < 1);
         }
     }
 }
