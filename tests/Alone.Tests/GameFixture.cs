@@ -31,6 +31,20 @@ namespace Alone.Tests
             get { return AloneGame.Instance; }
         }
 
+        // Closes what an earlier test left open: popups and the pause menu.
+        public void Reset()
+        {
+            while (Game.NumPopups > 0)
+            {
+                Game.ClosePopup();
+            }
+            if (Game.UserInterface.ActiveInputUIElement is GameMenu)
+            {
+                Game.HidePauseMenu();
+            }
+            Game.ResumeGame();
+        }
+
         // Steps the game as the host does, with a fixed frame time, and draws the last frame.
         public void Step(float seconds, float frameSeconds = 1f / 30)
         {

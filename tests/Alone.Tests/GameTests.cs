@@ -18,15 +18,7 @@ namespace Alone.Tests
         {
             this.fixture = fixture;
             game = fixture.Game;
-            while (game.NumPopups > 0)
-            {
-                game.ClosePopup();
-            }
-            if (game.UserInterface.ActiveInputUIElement is GameMenu)
-            {
-                game.HidePauseMenu();
-            }
-            game.ResumeGame();
+            fixture.Reset();
             fixture.Step(0.1f);
         }
 

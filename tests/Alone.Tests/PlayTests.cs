@@ -19,15 +19,7 @@ namespace Alone.Tests
         {
             this.fixture = fixture;
             game = fixture.Game;
-            while (game.NumPopups > 0)
-            {
-                game.ClosePopup();
-            }
-            if (game.UserInterface.ActiveInputUIElement is GameMenu)
-            {
-                game.HidePauseMenu();
-            }
-            game.ResumeGame();
+            fixture.Reset();
             if (game.CurrentGameState != "InGame")
             {
                 game.SetGameState("InGame");
