@@ -45,14 +45,17 @@ namespace Alone.Tests
             Game.ResumeGame();
         }
 
-        // Steps the game as the host does, with a fixed frame time, and draws the last frame.
+        // Steps the game as the host does, with a fixed frame time (so runs repeat exactly), and draws the last frame.
         public void Step(float seconds, float frameSeconds = 1f / 30)
         {
             for (float t = 0; t < seconds; t += frameSeconds)
             {
                 Game.Update(frameSeconds);
             }
-            Host.RunOneFrame();
+            Game.Draw();
+
+            // What the host's frame does besides: finished sounds give back their voices.
+            FrameworkDispatcher.Update();
         }
 
         public bool StepUntil(Func<bool> done, float maxSeconds)
@@ -86,6 +89,23 @@ namespace Alone.Tests
             }
             addEvent.Invoke(null, new object[] { 1, TouchLocationState.Released, position });
             Step(0.2f);
+        }
+
+        // What a call prints: the stand-ins for the store and the phone tasks say what they were asked.
+        public static string Printed(Action action)
+        {
+            System.IO.TextWriter console = Console.Out;
+            System.IO.StringWriter output = new System.IO.StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
         }
 
         public void Dispose()

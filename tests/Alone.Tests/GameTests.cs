@@ -24,11 +24,8 @@ namespace Alone.Tests
 
         private void StartPlaying()
         {
-            if (game.CurrentGameState != "InGame")
-            {
-                game.SetGameState("InGame");
-                fixture.Step(0.5f);
-            }
+            game.SetGameState("InGame");
+            fixture.Step(0.5f);
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework.GamerServices;
 using AdventureLib;
@@ -8,7 +7,7 @@ using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 5, 6, 8, 9 and 10: action context, items, the ending, the trial gate and the pause menu, through the real PhoneGameHost.
+    // Jobs 5, 6, 9 and 10: action context, items, the trial gate and the pause menu, through the real PhoneGameHost.
     [Collection("Game")]
     public class PlayTests
     {
@@ -20,27 +19,8 @@ namespace Alone.Tests
             this.fixture = fixture;
             game = fixture.Game;
             fixture.Reset();
-            if (game.CurrentGameState != "InGame")
-            {
-                game.SetGameState("InGame");
-            }
+            game.SetGameState("InGame");
             fixture.Step(0.2f);
-        }
-
-        private string Printed(Action action)
-        {
-            TextWriter console = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
         }
 
         private void Activate()
@@ -57,7 +37,7 @@ namespace Alone.Tests
 
             fixture.Press("MenuNext");
             Assert.Equal(1, menu.SelectedIndex);
-            Assert.Contains("store", Printed(() => fixture.Press("MenuSelect")));
+            Assert.Contains("store", GameFixture.Printed(() => fixture.Press("MenuSelect")));
             Assert.True(game.IsTrialMode);
 
             // Rate Game is hidden in the trial: the selection jumps over it.
@@ -67,7 +47,7 @@ namespace Alone.Tests
             fixture.Press("MenuNext");
             fixture.Press("MenuSelect");
             Assert.Equal(1, game.NumPopups);
-            Assert.Contains("http://wp7.brightkettle.example", Printed(() => fixture.Press("VistWebsite")));
+            Assert.Contains("http://wp7.brightkettle.example", GameFixture.Printed(() => fixture.Press("VistWebsite")));
             fixture.Press("ContinueOrBack");
             Assert.Equal(0, game.NumPopups);
             Assert.Same(menu, game.UserInterface.ActiveInputUIElement);
@@ -91,7 +71,7 @@ namespace Alone.Tests
             backRoom.StairsDown.Interact(game.Player);
             Assert.Equal(1, game.NumPopups);
             Assert.True(game.Paused);
-            Assert.Contains("store", Printed(() => fixture.Press("PurchaseGame")));
+            Assert.Contains("store", GameFixture.Printed(() => fixture.Press("PurchaseGame")));
             Assert.Equal(1, game.NumPopups);
             Assert.True(game.IsTrialMode);
 
@@ -112,23 +92,6 @@ namespace Alone.Tests
                 Activate();
             }
             Assert.True(game.IsTrialMode);
-        }
-    
-
-        [Fact]
-        public void EndingFadesRunsTheCreditsAndOffersExitRateAndMoreGames()
-        {
-            game.EndGame();
-            Assert.True(fixture.StepUntil(() => game.NumPopups == 1, 120));
-
-            Assert.Contains("review", Printed(() => fixture.Press("RateGame")));
-            Assert.Contains("http://", Printed(() => fixture.Press("MoreGames")));
-            Assert.Equal(1, game.NumPopups);
-
-            // Exit Game ends the program; here the game is started again for the other tests instead.
-            game.ClosePopup();
-            game.SetGameState("InGame");
-            fixture.Step(0.2f);
         }
     
 

@@ -1,0 +1,367 @@
+using System.Reflection;
+using AdventureLib;
+using PixelEngine;
+using Xunit;
+
+namespace Alone.Tests
+{
+    // Jobs 7 and 8: each quiet-making puzzle as the code writes it, played in one fresh world, then bed and the ending;
+    // the lamp, ladder and trapdoor and the garage door, which the ending doesn't need, on their own.
+    // The player is placed beside each thing (walking between rooms is the walk test's job) and uses the
+    // Interact and Item buttons as a user does.
+    [Collection("Game")]
+    public class PuzzleTests
+    {
+        private GameFixture fixture;
+        private AloneGame game;
+        private AlonePlayer player;
+
+        public PuzzleTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            game = fixture.Game;
+            fixture.Reset();
+            PixGame.Random.SetSeed(1234);
+            game.SetGameState("InGame");
+            fixture.Step(0.2f);
+            player = game.Player;
+
+            // The kitten list belongs to the world; a player builds it once, the tests once per start.
+            game.Kittens.RemoveAll(kitten => kitten.Room != game.GetRoom("Bedroom"));
+        }
+
+        private T Room<T>(string name) where T : Room
+        {
+            return (T)game.GetRoom(name);
+        }
+
+        // Stands the player with her middle at x game pixels from the room's left, her feet on the floor or at bottom.
+        private void Stand(string roomName, float x, float? bottom = null)
+        {
+            Room room = game.GetRoom(roomName);
+            player.DX = 0;
+            player.X = room.StartX + x * PixGame.PixelScale - player.Width / 2;
+            player.Y = (bottom ?? room.FloorMid) - player.Height;
+            fixture.Step(0.3f);
+        }
+
+        // Presses a button; the brother follows her about once he has seen her, so first wait for him to step aside.
+        private void Use(string button)
+        {
+            Brother brother = Room<BedroomBrother>("BedroomBrother").Brother;
+            fixture.StepUntil(() => !player.BoundingBox.Intersects(brother.BoundingBox), 10);
+            fixture.Press(button);
+        }
+
+        private float Attic(string roomName)
+        {
+            return game.GetRoom(roomName).StartY + 18 * PixGame.PixelScale;
+        }
+
+        private static string Said(Speaker speaker)
+        {
+            PixText text = (PixText)typeof(TextBubble).GetField("text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(speaker.TextBubble);
+            return speaker.Speaking ? text.Text : null;
+        }
+
+        private void Take(string name)
+        {
+            Use("Item");
+            Assert.NotNull(player.Item);
+            Assert.Equal(name, player.Item.Name);
+        }
+
+        private void QuietTheLawnmower()
+        {
+            FrontYard yard = Room<FrontYard>("FrontYard");
+
+            Stand("FrontYard", 102);
+            Use("Interact");
+            Assert.Equal("I don't think he likes me...", Said(player));
+            Stand("FrontYard", 91);
+            Use("Interact");
+            Assert.StartsWith("The dog seems protective", Said(player));
+            Assert.False(yard.Neighbor.Sprinkler.On);
+
+            Stand("Kitchen", 110);
+            Use("Interact");
+            Take("Steak");
+            Stand("FrontYard", 102);
+            Use("Item");
+            Assert.Null(player.Item);
+            Use("Interact");
+            Assert.Equal("He's busy eating.", Said(player));
+
+            Stand("DiningRoom", 91);
+            Take("Vase");
+            Stand("Kitchen", 84);
+            Use("Interact");
+            Assert.True(Room<Kitchen>("Kitchen").Sink.On);
+            Use("Item");
+            Assert.Equal("Vase of Water", player.Item.Name);
+            Use("Interact");
+            Assert.False(Room<Kitchen>("Kitchen").Sink.On);
+
+            Lawnmower lawnmower = yard.Neighbor.Lawnmower;
+            StandBy(lawnmower);
+            Use("Item");
+            Assert.Equal("I'd love to,\nbut he'd see me!", Said(player));
+            Assert.True(lawnmower.On);
+
+            Stand("FrontYard", 91);
+            Use("Interact");
+            Assert.True(yard.Neighbor.Sprinkler.On);
+            Assert.False(yard.Neighbor.Mowing);
+            StandBy(lawnmower);
+            Use("Item");
+            Assert.False(lawnmower.On);
+            Assert.Null(player.Item);
+        }
+
+        private void QuietTheTv()
+        {
+            LivingRoom livingRoom = Room<LivingRoom>("LivingRoom");
+            Assert.True(livingRoom.TV.On);
+            PixColor sky = game.BackgroundColor;
+
+            Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
+            Use("Interact");
+            Assert.Equal("With what?", Said(player));
+
+            Stand("Hallway", 12, Attic("Hallway"));
+            Take("Screwdriver");
+            Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
+            Use("Item");
+            Assert.Null(player.Item);
+            Assert.True(livingRoom.TV.Broken);
+            Assert.True(livingRoom.Dad.Sleeping);
+
+            Stand("LivingRoom", 40);
+            Assert.True(livingRoom.TV.On);
+            Use("Interact");
+            Assert.False(livingRoom.TV.On);
+            fixture.Step(10);
+            Assert.False(livingRoom.TV.On);
+            Assert.True(game.BackgroundColor.B < sky.B);
+        }
+
+        private void DistractMom()
+        {
+            Kitchen kitchen = Room<Kitchen>("Kitchen");
+            Stand("Kitchen", 23);
+            Use("Interact");
+            Assert.StartsWith("Finish your homework", Said(kitchen.Mom));
+            Assert.Equal(game.GetRoom("Kitchen"), player.Room);
+
+            Stand("Garage", 97);
+            Use("Interact");
+            Take("Wine Bottle");
+            Stand("Kitchen", 48);
+            Use("Item");
+            Assert.Null(player.Item);
+            Assert.True(kitchen.Mom.Distracted);
+            Assert.StartsWith("Thanks, honey!", Said(kitchen.Mom));
+        }
+
+        private void StopTheClock()
+        {
+            GrandfatherClock clock = Room<DiningRoom>("DiningRoom").Clock;
+            Stand("DiningRoom", 17);
+            Use("Interact");
+            Assert.Equal("It's locked.", Said(player));
+
+            Stand("BedroomParents", 56);
+            Take("Clock Key");
+            Stand("DiningRoom", 17);
+            Use("Item");
+            Assert.Null(player.Item);
+            Use("Interact");
+            Assert.True(clock.Open);
+            Use("Interact");
+            Assert.False(clock.Ticking);
+        }
+
+        [Fact]
+        public void TheGarageDoorSwitchOpensAndClosesTheDoor()
+        {
+            Garage garage = Room<Garage>("Garage");
+            Stand("Garage", 56);
+            Use("Interact");
+            fixture.Step(4);
+            Assert.True(garage.GarageDoor.Open);
+            Use("Interact");
+            fixture.Step(4);
+            Assert.False(garage.GarageDoor.Open);
+        }
+
+        [Fact]
+        public void TheLadderOpensTheTrapdoorAndTheLampLightsTheAttic()
+        {
+            LightTheAttic();
+        }
+
+        private void LightTheAttic()
+        {
+            Hallway hallway = Room<Hallway>("Hallway");
+            Stand("Hallway", 1, Attic("Hallway"));
+            Assert.Equal("Dark - Too scary!", Said(player));
+            Assert.False(hallway.HasLeftExit);
+
+            Stand("Backyard", 53);
+            Take("Ladder");
+            Ladder ladder = (Ladder)player.Item;
+            Stand("Hallway", 109);
+            Use("Item");
+            fixture.Step(2);
+            Assert.Equal("Extend Ladder", ladder.ActionString);
+
+            Stand("Garage", 72);
+            Take("Lamp");
+            Lamp lamp = (Lamp)player.Item;
+            Stand("Hallway", 109);
+            Use("Interact");
+            Assert.Equal("Climb Ladder", ladder.ActionString);
+            Use("Interact");
+            Assert.Equal(Attic("Hallway"), player.BoundingBox.Bottom);
+
+            player.X -= 30 * PixGame.PixelScale;
+            fixture.Step(0.3f);
+            Use("Item");
+            fixture.Step(2);
+            StandBy(lamp, Attic("Hallway"));
+            Use("Interact");
+            Assert.True(lamp.On);
+            Assert.True(hallway.HasLeftExit);
+        }
+
+        private void SleepTheKittens()
+        {
+            Stand("Bedroom", 34, Attic("Bedroom"));
+            Take("Ball of Yarn");
+            Stand("Hallway", 86);
+            Use("Item");
+            Assert.Null(player.Item);
+
+            Stand("Bedroom", 122);
+            Use("Interact");
+            Assert.True(Room<Bedroom>("Bedroom").SideDoor.Open);
+
+            Stand("Kitchen", 5);
+            Assert.True(fixture.StepUntil(() => game.Kittens.TrueForAll(kitten => kitten.Sleeping), 600));
+        }
+
+        private void PutTheBrotherToBed()
+        {
+            Brother brother = Room<BedroomBrother>("BedroomBrother").Brother;
+
+            Stand("LaundryRoom", 7);
+            Take("Box of Detergent");
+            Stand("LaundryRoom", 67);
+            Use("Interact");
+            Use("Item");
+            Assert.Equal("Good! Ready to wash!", Said(player));
+            Assert.Null(player.Item);
+
+            Stand("BedroomBrother", 33);
+            Take("Dirty Pyjamas");
+            StandBy(brother, brother.BoundingBox.Bottom);
+            fixture.Press("Item");
+            Assert.Equal("Not while they are dirty!", Said(player));
+            Stand("LaundryRoom", 91);
+            Use("Interact");
+            Use("Item");
+            Assert.StartsWith("Contrary to popular belief", Said(player));
+            Stand("LaundryRoom", 67);
+            Use("Item");
+            Assert.Null(player.Item);
+
+            // He has to sit still: leave the comic book where he comes to stand beside her, and he reads it.
+            Stand("DiningRoom", 62);
+            Take("Comic Book");
+            InventoryItem comic = player.Item;
+            Stand("BedroomBrother", 60);
+            Use("Item");
+            Assert.Null(player.Item);
+            fixture.Step(2);
+            player.X = comic.X - player.Width - 8 * PixGame.PixelScale;
+            Assert.True(fixture.StepUntil(() => brother.Behavior == EBrotherBehavior.Read, 120));
+
+            Stand("LaundryRoom", 67);
+            Use("Interact");
+            Use("Interact");
+            Assert.Equal("Not while it is running!", Said(player));
+            fixture.Step(11);
+            Use("Interact");
+            Take("Clean, Wet Pyjamas");
+
+            StandBy(brother, brother.BoundingBox.Bottom);
+            fixture.Press("Item");
+            Assert.Equal("Not while they are wet!", Said(player));
+            Stand("LaundryRoom", 91);
+            Use("Item");
+            Assert.Null(player.Item);
+            Use("Interact");
+            fixture.Step(11);
+            Use("Interact");
+            Take("Clean Pyjamas");
+
+            StandBy(brother, brother.BoundingBox.Bottom);
+            fixture.Press("Item");
+            Assert.Null(player.Item);
+            Assert.True(fixture.StepUntil(() => brother.InBed, 300));
+        }
+
+        [Fact]
+        public void EachPuzzleQuietsItsNoiseThenGoingToBedEndsTheGame()
+        {
+            string[] refusals =
+            {
+                "Not with those\nkittens meowing!",
+                "The TV will keep\nme from sleeping!",
+                "I can't sleep with\nMr. Peabody mowing!",
+                "Not while Mom is still\nyapping on the phone!",
+                "I need to get my little\nbrother to bed first.",
+                "That clock will\ndrive me nuts!",
+            };
+            System.Action[] puzzles = { SleepTheKittens, QuietTheTv, QuietTheLawnmower, DistractMom, PutTheBrotherToBed, StopTheClock };
+            for (int i = 0; i < puzzles.Length; i++)
+            {
+                GoToBed();
+                Assert.Equal(refusals[i], Said(player));
+                puzzles[i]();
+            }
+
+            Stand("Kitchen", 84);
+            Use("Interact");
+            GoToBed();
+            Assert.Equal("Oops - I left the\nsink running!", Said(player));
+            Stand("Kitchen", 84);
+            Use("Interact");
+
+            GoToBed();
+            Assert.True(fixture.StepUntil(() => game.NumPopups == 1, 180));
+            Assert.Contains("review", GameFixture.Printed(() => fixture.Press("RateGame")));
+            Assert.Contains("http://", GameFixture.Printed(() => fixture.Press("MoreGames")));
+            Assert.Equal(1, game.NumPopups);
+
+            // Exit Game ends the program; here the game is started again for the other tests instead.
+            game.ClosePopup();
+            game.SetGameState("InGame");
+            fixture.Step(0.2f);
+        }
+
+        private void GoToBed()
+        {
+            Stand("Bedroom", 21);
+            Use("Interact");
+        }
+
+        private void StandBy(RoomObject target, float? bottom = null)
+        {
+            player.DX = 0;
+            player.X = target.MidX - player.Width / 2;
+            player.Y = (bottom ?? target.Room.FloorMid) - player.Height;
+            game.Update(1f / 30);
+        }
+    }
+}
