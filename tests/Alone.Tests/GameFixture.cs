@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
+using AdventureLib;
 using Alone;
 using PixelEngine;
 using Xunit;
@@ -89,6 +90,13 @@ namespace Alone.Tests
             }
             addEvent.Invoke(null, new object[] { 1, TouchLocationState.Released, position });
             Step(0.2f);
+        }
+
+        // What a speaker is saying now, as its text bubble shows it.
+        public static string Said(Speaker speaker)
+        {
+            PixText text = (PixText)typeof(TextBubble).GetField("text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(speaker.TextBubble);
+            return speaker.Speaking ? text.Text : null;
         }
 
         // What a call prints: the stand-ins for the store and the phone tasks say what they were asked.

@@ -95,31 +95,71 @@ namespace Alone.Tests
         }
     
 
+        // What the action context display shows: "[Interact] text" and "[Item] text", or nothing.
+        private string[] Context()
+        {
+            string[] texts = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                HorizontalStack line = (HorizontalStack)game.ActionContextDisplay.Children[i];
+                texts[i] = game.ActionContextDisplay.Visible && line.Visible ? ((TextBlock)line.Children[1]).Text : null;
+            }
+            return texts;
+        }
+
+        private void Stand(Room room, int x)
+        {
+            AlonePlayer player = game.Player;
+            player.DX = 0;
+            player.X = room.StartX + x * PixGame.PixelScale - player.Width / 2;
+            player.Y = room.FloorMid - player.Height;
+            fixture.Step(0.5f);
+        }
+
         [Fact]
-        public void TakeTheSteakFromTheFridgeAndDropItSoItBouncesAndLands()
+        public void ContainersAndItemsTellWhatTheButtonsDoTakePutDropAndRefuse()
         {
             AlonePlayer player = game.Player;
             Room kitchen = game.GetRoom("Kitchen");
-            player.DX = 0;
-            player.X = kitchen.EndX - PixGame.PixelScale * 23;
-            player.Y = kitchen.FloorMid - player.Height;
-            fixture.Step(0.5f);
-            Assert.True(game.ActionContextDisplay.Visible);
+            Stand(kitchen, 5);
+            Assert.Equal(new string[] { null, null }, Context());
+            Stand(kitchen, 23);
+            Assert.Equal(new[] { "Go Upstairs", null }, Context());
 
+            Stand(kitchen, 110);
+            Assert.Equal(new[] { "Open Fridge", null }, Context());
             fixture.Press("Interact");
+            Assert.Equal(new[] { "Close Fridge", "Take Steak" }, Context());
             fixture.Press("Item");
             InventoryItem steak = player.Item;
             Assert.Equal("Steak", steak.Name);
+            Assert.Equal(new[] { "Close Fridge", "Put Steak in Fridge" }, Context());
+            fixture.Press("Item");
+            Assert.Null(player.Item);
+            fixture.Press("Item");
+            Assert.Same(steak, player.Item);
 
-            player.X = kitchen.StartX + PixGame.PixelScale * 2;
-            fixture.Step(0.5f);
+            Stand(game.GetRoom("DiningRoom"), 91);
+            fixture.Press("Item");
+            Assert.Same(steak, player.Item);
+            Assert.Equal("My hands are full!", GameFixture.Said(player));
+
+            Stand(kitchen, 5);
+            Assert.Equal(new[] { null, "Drop Steak" }, Context());
             fixture.Press("Item");
             Assert.Null(player.Item);
             Assert.True(steak.DY < 0);
-
             fixture.Step(3);
             Assert.InRange(steak.Y + steak.Height, steak.FloorLevel - 2, steak.FloorLevel);
             Assert.True(System.Math.Abs(steak.DX) < 1);
+
+            Stand(game.GetRoom("Backyard"), 53);
+            fixture.Press("Item");
+            Assert.Equal("Ladder", player.Item.Name);
+            Stand(kitchen, 48);
+            fixture.Press("Item");
+            Assert.Equal("Ladder", player.Item.Name);
+            Assert.Equal("That won't fit!", GameFixture.Said(player));
         }
     }
 }

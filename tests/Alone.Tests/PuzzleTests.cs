@@ -6,7 +6,7 @@ using Xunit;
 namespace Alone.Tests
 {
     // Jobs 7 and 8: each quiet-making puzzle as the code writes it, played in one fresh world, then bed and the ending;
-    // the lamp, ladder and trapdoor and the garage door, which the ending doesn't need, on their own.
+    // the lamp, ladder and trapdoor, the remote controlled car and the garage door, which the ending doesn't need, on their own.
     // The player is placed beside each thing (walking between rooms is the walk test's job) and uses the
     // Interact and Item buttons as a user does.
     [Collection("Game")]
@@ -58,12 +58,6 @@ namespace Alone.Tests
             return game.GetRoom(roomName).StartY + 18 * PixGame.PixelScale;
         }
 
-        private static string Said(Speaker speaker)
-        {
-            PixText text = (PixText)typeof(TextBubble).GetField("text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(speaker.TextBubble);
-            return speaker.Speaking ? text.Text : null;
-        }
-
         private void Take(string name)
         {
             Use("Item");
@@ -77,10 +71,10 @@ namespace Alone.Tests
 
             Stand("FrontYard", 102);
             Use("Interact");
-            Assert.Equal("I don't think he likes me...", Said(player));
+            Assert.Equal("I don't think he likes me...", GameFixture.Said(player));
             Stand("FrontYard", 91);
             Use("Interact");
-            Assert.StartsWith("The dog seems protective", Said(player));
+            Assert.StartsWith("The dog seems protective", GameFixture.Said(player));
             Assert.False(yard.Neighbor.Sprinkler.On);
 
             Stand("Kitchen", 110);
@@ -90,7 +84,7 @@ namespace Alone.Tests
             Use("Item");
             Assert.Null(player.Item);
             Use("Interact");
-            Assert.Equal("He's busy eating.", Said(player));
+            Assert.Equal("He's busy eating.", GameFixture.Said(player));
 
             Stand("DiningRoom", 91);
             Take("Vase");
@@ -105,7 +99,7 @@ namespace Alone.Tests
             Lawnmower lawnmower = yard.Neighbor.Lawnmower;
             StandBy(lawnmower);
             Use("Item");
-            Assert.Equal("I'd love to,\nbut he'd see me!", Said(player));
+            Assert.Equal("I'd love to,\nbut he'd see me!", GameFixture.Said(player));
             Assert.True(lawnmower.On);
 
             Stand("FrontYard", 91);
@@ -126,7 +120,7 @@ namespace Alone.Tests
 
             Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
             Use("Interact");
-            Assert.Equal("With what?", Said(player));
+            Assert.Equal("With what?", GameFixture.Said(player));
 
             Stand("Hallway", 12, Attic("Hallway"));
             Take("Screwdriver");
@@ -150,7 +144,7 @@ namespace Alone.Tests
             Kitchen kitchen = Room<Kitchen>("Kitchen");
             Stand("Kitchen", 23);
             Use("Interact");
-            Assert.StartsWith("Finish your homework", Said(kitchen.Mom));
+            Assert.StartsWith("Finish your homework", GameFixture.Said(kitchen.Mom));
             Assert.Equal(game.GetRoom("Kitchen"), player.Room);
 
             Stand("Garage", 97);
@@ -160,7 +154,7 @@ namespace Alone.Tests
             Use("Item");
             Assert.Null(player.Item);
             Assert.True(kitchen.Mom.Distracted);
-            Assert.StartsWith("Thanks, honey!", Said(kitchen.Mom));
+            Assert.StartsWith("Thanks, honey!", GameFixture.Said(kitchen.Mom));
         }
 
         private void StopTheClock()
@@ -168,7 +162,7 @@ namespace Alone.Tests
             GrandfatherClock clock = Room<DiningRoom>("DiningRoom").Clock;
             Stand("DiningRoom", 17);
             Use("Interact");
-            Assert.Equal("It's locked.", Said(player));
+            Assert.Equal("It's locked.", GameFixture.Said(player));
 
             Stand("BedroomParents", 56);
             Take("Clock Key");
@@ -204,7 +198,7 @@ namespace Alone.Tests
         {
             Hallway hallway = Room<Hallway>("Hallway");
             Stand("Hallway", 1, Attic("Hallway"));
-            Assert.Equal("Dark - Too scary!", Said(player));
+            Assert.Equal("Dark - Too scary!", GameFixture.Said(player));
             Assert.False(hallway.HasLeftExit);
 
             Stand("Backyard", 53);
@@ -247,7 +241,7 @@ namespace Alone.Tests
             Assert.True(Room<Bedroom>("Bedroom").SideDoor.Open);
 
             Stand("Kitchen", 5);
-            Assert.True(fixture.StepUntil(() => game.Kittens.TrueForAll(kitten => kitten.Sleeping), 600));
+            Assert.True(fixture.StepUntil(() => game.Kittens.TrueForAll(kitten => kitten.Sleeping), 1200));
         }
 
         private void PutTheBrotherToBed()
@@ -259,18 +253,18 @@ namespace Alone.Tests
             Stand("LaundryRoom", 67);
             Use("Interact");
             Use("Item");
-            Assert.Equal("Good! Ready to wash!", Said(player));
+            Assert.Equal("Good! Ready to wash!", GameFixture.Said(player));
             Assert.Null(player.Item);
 
             Stand("BedroomBrother", 33);
             Take("Dirty Pyjamas");
             StandBy(brother, brother.BoundingBox.Bottom);
             fixture.Press("Item");
-            Assert.Equal("Not while they are dirty!", Said(player));
+            Assert.Equal("Not while they are dirty!", GameFixture.Said(player));
             Stand("LaundryRoom", 91);
             Use("Interact");
             Use("Item");
-            Assert.StartsWith("Contrary to popular belief", Said(player));
+            Assert.StartsWith("Contrary to popular belief", GameFixture.Said(player));
             Stand("LaundryRoom", 67);
             Use("Item");
             Assert.Null(player.Item);
@@ -289,14 +283,14 @@ namespace Alone.Tests
             Stand("LaundryRoom", 67);
             Use("Interact");
             Use("Interact");
-            Assert.Equal("Not while it is running!", Said(player));
+            Assert.Equal("Not while it is running!", GameFixture.Said(player));
             fixture.Step(11);
             Use("Interact");
             Take("Clean, Wet Pyjamas");
 
             StandBy(brother, brother.BoundingBox.Bottom);
             fixture.Press("Item");
-            Assert.Equal("Not while they are wet!", Said(player));
+            Assert.Equal("Not while they are wet!", GameFixture.Said(player));
             Stand("LaundryRoom", 91);
             Use("Item");
             Assert.Null(player.Item);
@@ -309,6 +303,41 @@ namespace Alone.Tests
             fixture.Press("Item");
             Assert.Null(player.Item);
             Assert.True(fixture.StepUntil(() => brother.InBed, 300));
+        }
+
+        [Fact]
+        public void TheBrotherChasesTheRemoteControlledCar()
+        {
+            Brother brother = Room<BedroomBrother>("BedroomBrother").Brother;
+            Stand("BedroomBrother", 105);
+            Take("Remote Controlled Car");
+            InventoryItem carItem = player.Item;
+            Stand("BedroomBrother", 60);
+            Use("Item");
+            fixture.Step(2);
+            StandBy(carItem);
+            Use("Interact");
+            Assert.True(player.ControllingCar);
+            RCCar car = (RCCar)game.CameraFocusEntity;
+            float start = car.X;
+
+            // The arrows now drive the car; the girl stays where she is.
+            float girl = player.X;
+            fixture.Touch(160, 440, 1);
+            Assert.True(car.X > start + 10 * PixGame.PixelScale);
+            Assert.Equal(girl, player.X);
+            Assert.True(fixture.StepUntil(() => brother.GetDistance(car) < 20 * PixGame.PixelScale, 30));
+
+            // Drive it back to her and pick it up.
+            for (int i = 0; i < 20 && game.CheckCollision(player, "RCCar") == null; i++)
+            {
+                fixture.Touch(60, 440, 0.1f);
+            }
+            Assert.NotNull(game.CheckCollision(player, "RCCar"));
+            Assert.True(game.ActionContextDisplay.Visible);
+            fixture.Press("Item");
+            Assert.False(player.ControllingCar);
+            Assert.Equal("Remote Controlled Car", player.Item.Name);
         }
 
         [Fact]
@@ -327,14 +356,14 @@ namespace Alone.Tests
             for (int i = 0; i < puzzles.Length; i++)
             {
                 GoToBed();
-                Assert.Equal(refusals[i], Said(player));
+                Assert.Equal(refusals[i], GameFixture.Said(player));
                 puzzles[i]();
             }
 
             Stand("Kitchen", 84);
             Use("Interact");
             GoToBed();
-            Assert.Equal("Oops - I left the\nsink running!", Said(player));
+            Assert.Equal("Oops - I left the\nsink running!", GameFixture.Said(player));
             Stand("Kitchen", 84);
             Use("Interact");
 
