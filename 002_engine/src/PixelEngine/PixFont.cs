@@ -108,7 +108,7 @@ namespace PixelEngine
                 rowHeight = 8;
                 for (int i = 0; i < numGlyphs; i++)
                 {
-                    glyphs[i] = new Rectangle(fontImage.Height - 8, fontImage.Width - 8, 8, 8);
+                    glyphs[i] = new Rectangle(fontImage.Width - 8, fontImage.Height - 8, 8, 8);
                 }
                 for (int i = 0; i < 26; i++)
                 {
