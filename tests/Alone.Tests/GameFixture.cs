@@ -76,6 +76,17 @@ namespace Alone.Tests
             Game.Update(1f / 30);
         }
 
+        // Stands the player with her middle at x game pixels from the room's left, her feet on its floor or at bottom.
+        public void Stand(string roomName, float x, float? bottom = null)
+        {
+            AlonePlayer player = Game.Player;
+            Room room = Game.GetRoom(roomName);
+            player.DX = 0;
+            player.X = room.StartX + x * PixGame.PixelScale - player.Width / 2;
+            player.Y = (bottom ?? room.FloorMid) - player.Height;
+            Step(0.3f);
+        }
+
         // A finger held on the screen at (x, y) for the given time, then lifted: what the mouse does in a user's run.
         public void Touch(float x, float y, float seconds)
         {

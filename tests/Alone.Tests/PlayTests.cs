@@ -107,26 +107,16 @@ namespace Alone.Tests
             return texts;
         }
 
-        private void Stand(Room room, int x)
-        {
-            AlonePlayer player = game.Player;
-            player.DX = 0;
-            player.X = room.StartX + x * PixGame.PixelScale - player.Width / 2;
-            player.Y = room.FloorMid - player.Height;
-            fixture.Step(0.5f);
-        }
-
         [Fact]
         public void ContainersAndItemsTellWhatTheButtonsDoTakePutDropAndRefuse()
         {
             AlonePlayer player = game.Player;
-            Room kitchen = game.GetRoom("Kitchen");
-            Stand(kitchen, 5);
+            fixture.Stand("Kitchen", 5);
             Assert.Equal(new string[] { null, null }, Context());
-            Stand(kitchen, 23);
+            fixture.Stand("Kitchen", 23);
             Assert.Equal(new[] { "Go Upstairs", null }, Context());
 
-            Stand(kitchen, 110);
+            fixture.Stand("Kitchen", 110);
             Assert.Equal(new[] { "Open Fridge", null }, Context());
             fixture.Press("Interact");
             Assert.Equal(new[] { "Close Fridge", "Take Steak" }, Context());
@@ -139,12 +129,12 @@ namespace Alone.Tests
             fixture.Press("Item");
             Assert.Same(steak, player.Item);
 
-            Stand(game.GetRoom("DiningRoom"), 91);
+            fixture.Stand("DiningRoom", 91);
             fixture.Press("Item");
             Assert.Same(steak, player.Item);
             Assert.Equal("My hands are full!", GameFixture.Said(player));
 
-            Stand(kitchen, 5);
+            fixture.Stand("Kitchen", 5);
             Assert.Equal(new[] { null, "Drop Steak" }, Context());
             fixture.Press("Item");
             Assert.Null(player.Item);
@@ -153,10 +143,10 @@ namespace Alone.Tests
             Assert.InRange(steak.Y + steak.Height, steak.FloorLevel - 2, steak.FloorLevel);
             Assert.True(System.Math.Abs(steak.DX) < 1);
 
-            Stand(game.GetRoom("Backyard"), 53);
+            fixture.Stand("Backyard", 53);
             fixture.Press("Item");
             Assert.Equal("Ladder", player.Item.Name);
-            Stand(kitchen, 48);
+            fixture.Stand("Kitchen", 48);
             fixture.Press("Item");
             Assert.Equal("Ladder", player.Item.Name);
             Assert.Equal("That won't fit!", GameFixture.Said(player));

@@ -35,16 +35,6 @@ namespace Alone.Tests
             return (T)game.GetRoom(name);
         }
 
-        // Stands the player with her middle at x game pixels from the room's left, her feet on the floor or at bottom.
-        private void Stand(string roomName, float x, float? bottom = null)
-        {
-            Room room = game.GetRoom(roomName);
-            player.DX = 0;
-            player.X = room.StartX + x * PixGame.PixelScale - player.Width / 2;
-            player.Y = (bottom ?? room.FloorMid) - player.Height;
-            fixture.Step(0.3f);
-        }
-
         // Presses a button; the brother follows her about once he has seen her, so first wait for him to step aside.
         private void Use(string button)
         {
@@ -69,26 +59,26 @@ namespace Alone.Tests
         {
             FrontYard yard = Room<FrontYard>("FrontYard");
 
-            Stand("FrontYard", 102);
+            fixture.Stand("FrontYard", 102);
             Use("Interact");
             Assert.Equal("I don't think he likes me...", GameFixture.Said(player));
-            Stand("FrontYard", 91);
+            fixture.Stand("FrontYard", 91);
             Use("Interact");
             Assert.StartsWith("The dog seems protective", GameFixture.Said(player));
             Assert.False(yard.Neighbor.Sprinkler.On);
 
-            Stand("Kitchen", 110);
+            fixture.Stand("Kitchen", 110);
             Use("Interact");
             Take("Steak");
-            Stand("FrontYard", 102);
+            fixture.Stand("FrontYard", 102);
             Use("Item");
             Assert.Null(player.Item);
             Use("Interact");
             Assert.Equal("He's busy eating.", GameFixture.Said(player));
 
-            Stand("DiningRoom", 91);
+            fixture.Stand("DiningRoom", 91);
             Take("Vase");
-            Stand("Kitchen", 84);
+            fixture.Stand("Kitchen", 84);
             Use("Interact");
             Assert.True(Room<Kitchen>("Kitchen").Sink.On);
             Use("Item");
@@ -102,7 +92,7 @@ namespace Alone.Tests
             Assert.Equal("I'd love to,\nbut he'd see me!", GameFixture.Said(player));
             Assert.True(lawnmower.On);
 
-            Stand("FrontYard", 91);
+            fixture.Stand("FrontYard", 91);
             Use("Interact");
             Assert.True(yard.Neighbor.Sprinkler.On);
             Assert.False(yard.Neighbor.Mowing);
@@ -118,19 +108,19 @@ namespace Alone.Tests
             Assert.True(livingRoom.TV.On);
             PixColor sky = game.BackgroundColor;
 
-            Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
+            fixture.Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
             Use("Interact");
             Assert.Equal("With what?", GameFixture.Said(player));
 
-            Stand("Hallway", 12, Attic("Hallway"));
+            fixture.Stand("Hallway", 12, Attic("Hallway"));
             Take("Screwdriver");
-            Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
+            fixture.Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
             Use("Item");
             Assert.Null(player.Item);
             Assert.True(livingRoom.TV.Broken);
             Assert.True(livingRoom.Dad.Sleeping);
 
-            Stand("LivingRoom", 40);
+            fixture.Stand("LivingRoom", 40);
             Assert.True(livingRoom.TV.On);
             Use("Interact");
             Assert.False(livingRoom.TV.On);
@@ -142,15 +132,15 @@ namespace Alone.Tests
         private void DistractMom()
         {
             Kitchen kitchen = Room<Kitchen>("Kitchen");
-            Stand("Kitchen", 23);
+            fixture.Stand("Kitchen", 23);
             Use("Interact");
             Assert.StartsWith("Finish your homework", GameFixture.Said(kitchen.Mom));
             Assert.Equal(game.GetRoom("Kitchen"), player.Room);
 
-            Stand("Garage", 97);
+            fixture.Stand("Garage", 97);
             Use("Interact");
             Take("Wine Bottle");
-            Stand("Kitchen", 48);
+            fixture.Stand("Kitchen", 48);
             Use("Item");
             Assert.Null(player.Item);
             Assert.True(kitchen.Mom.Distracted);
@@ -160,13 +150,13 @@ namespace Alone.Tests
         private void StopTheClock()
         {
             GrandfatherClock clock = Room<DiningRoom>("DiningRoom").Clock;
-            Stand("DiningRoom", 17);
+            fixture.Stand("DiningRoom", 17);
             Use("Interact");
             Assert.Equal("It's locked.", GameFixture.Said(player));
 
-            Stand("BedroomParents", 56);
+            fixture.Stand("BedroomParents", 56);
             Take("Clock Key");
-            Stand("DiningRoom", 17);
+            fixture.Stand("DiningRoom", 17);
             Use("Item");
             Assert.Null(player.Item);
             Use("Interact");
@@ -179,7 +169,7 @@ namespace Alone.Tests
         public void TheGarageDoorSwitchOpensAndClosesTheDoor()
         {
             Garage garage = Room<Garage>("Garage");
-            Stand("Garage", 56);
+            fixture.Stand("Garage", 56);
             Use("Interact");
             fixture.Step(4);
             Assert.True(garage.GarageDoor.Open);
@@ -197,22 +187,22 @@ namespace Alone.Tests
         private void LightTheAttic()
         {
             Hallway hallway = Room<Hallway>("Hallway");
-            Stand("Hallway", 1, Attic("Hallway"));
+            fixture.Stand("Hallway", 1, Attic("Hallway"));
             Assert.Equal("Dark - Too scary!", GameFixture.Said(player));
             Assert.False(hallway.HasLeftExit);
 
-            Stand("Backyard", 53);
+            fixture.Stand("Backyard", 53);
             Take("Ladder");
             Ladder ladder = (Ladder)player.Item;
-            Stand("Hallway", 109);
+            fixture.Stand("Hallway", 109);
             Use("Item");
             fixture.Step(2);
             Assert.Equal("Extend Ladder", ladder.ActionString);
 
-            Stand("Garage", 72);
+            fixture.Stand("Garage", 72);
             Take("Lamp");
             Lamp lamp = (Lamp)player.Item;
-            Stand("Hallway", 109);
+            fixture.Stand("Hallway", 109);
             Use("Interact");
             Assert.Equal("Climb Ladder", ladder.ActionString);
             Use("Interact");
@@ -230,17 +220,17 @@ namespace Alone.Tests
 
         private void SleepTheKittens()
         {
-            Stand("Bedroom", 34, Attic("Bedroom"));
+            fixture.Stand("Bedroom", 34, Attic("Bedroom"));
             Take("Ball of Yarn");
-            Stand("Hallway", 86);
+            fixture.Stand("Hallway", 86);
             Use("Item");
             Assert.Null(player.Item);
 
-            Stand("Bedroom", 122);
+            fixture.Stand("Bedroom", 122);
             Use("Interact");
             Assert.True(Room<Bedroom>("Bedroom").SideDoor.Open);
 
-            Stand("Kitchen", 5);
+            fixture.Stand("Kitchen", 5);
             Assert.True(fixture.StepUntil(() => game.Kittens.TrueForAll(kitten => kitten.Sleeping), 1200));
         }
 
@@ -248,39 +238,39 @@ namespace Alone.Tests
         {
             Brother brother = Room<BedroomBrother>("BedroomBrother").Brother;
 
-            Stand("LaundryRoom", 7);
+            fixture.Stand("LaundryRoom", 7);
             Take("Box of Detergent");
-            Stand("LaundryRoom", 67);
+            fixture.Stand("LaundryRoom", 67);
             Use("Interact");
             Use("Item");
             Assert.Equal("Good! Ready to wash!", GameFixture.Said(player));
             Assert.Null(player.Item);
 
-            Stand("BedroomBrother", 33);
+            fixture.Stand("BedroomBrother", 33);
             Take("Dirty Pyjamas");
             StandBy(brother, brother.BoundingBox.Bottom);
             fixture.Press("Item");
             Assert.Equal("Not while they are dirty!", GameFixture.Said(player));
-            Stand("LaundryRoom", 91);
+            fixture.Stand("LaundryRoom", 91);
             Use("Interact");
             Use("Item");
             Assert.StartsWith("Contrary to popular belief", GameFixture.Said(player));
-            Stand("LaundryRoom", 67);
+            fixture.Stand("LaundryRoom", 67);
             Use("Item");
             Assert.Null(player.Item);
 
             // He has to sit still: leave the comic book where he comes to stand beside her, and he reads it.
-            Stand("DiningRoom", 62);
+            fixture.Stand("DiningRoom", 62);
             Take("Comic Book");
             InventoryItem comic = player.Item;
-            Stand("BedroomBrother", 60);
+            fixture.Stand("BedroomBrother", 60);
             Use("Item");
             Assert.Null(player.Item);
             fixture.Step(2);
             player.X = comic.X - player.Width - 8 * PixGame.PixelScale;
             Assert.True(fixture.StepUntil(() => brother.Behavior == EBrotherBehavior.Read, 120));
 
-            Stand("LaundryRoom", 67);
+            fixture.Stand("LaundryRoom", 67);
             Use("Interact");
             Use("Interact");
             Assert.Equal("Not while it is running!", GameFixture.Said(player));
@@ -291,7 +281,7 @@ namespace Alone.Tests
             StandBy(brother, brother.BoundingBox.Bottom);
             fixture.Press("Item");
             Assert.Equal("Not while they are wet!", GameFixture.Said(player));
-            Stand("LaundryRoom", 91);
+            fixture.Stand("LaundryRoom", 91);
             Use("Item");
             Assert.Null(player.Item);
             Use("Interact");
@@ -309,10 +299,10 @@ namespace Alone.Tests
         public void TheBrotherChasesTheRemoteControlledCar()
         {
             Brother brother = Room<BedroomBrother>("BedroomBrother").Brother;
-            Stand("BedroomBrother", 105);
+            fixture.Stand("BedroomBrother", 105);
             Take("Remote Controlled Car");
             InventoryItem carItem = player.Item;
-            Stand("BedroomBrother", 60);
+            fixture.Stand("BedroomBrother", 60);
             Use("Item");
             fixture.Step(2);
             StandBy(carItem);
@@ -360,11 +350,11 @@ namespace Alone.Tests
                 puzzles[i]();
             }
 
-            Stand("Kitchen", 84);
+            fixture.Stand("Kitchen", 84);
             Use("Interact");
             GoToBed();
             Assert.Equal("Oops - I left the\nsink running!", GameFixture.Said(player));
-            Stand("Kitchen", 84);
+            fixture.Stand("Kitchen", 84);
             Use("Interact");
 
             GoToBed();
@@ -381,7 +371,7 @@ namespace Alone.Tests
 
         private void GoToBed()
         {
-            Stand("Bedroom", 21);
+            fixture.Stand("Bedroom", 21);
             Use("Interact");
         }
 
