@@ -1,5 +1,5 @@
-// Stand-in for Windows Phone's Microsoft.Phone.Shell.PhoneApplicationService: a desktop start is always a fresh Launch
-// (a test may set Activate, as the phone does when it returns to a tombstoned game).
+// Stand-in for Windows Phone's Microsoft.Phone.Shell.PhoneApplicationService: a desktop start is a fresh Launch, or
+// Activate (as the phone starts a tombstoned game again) when the environment variable ALONE_STARTUP_MODE is Activate.
 namespace Microsoft.Phone.Shell
 {
     public enum StartupMode
@@ -16,6 +16,7 @@ namespace Microsoft.Phone.Shell
             get { return current; }
         }
 
-        public StartupMode StartupMode { get; set; }
+        public StartupMode StartupMode { get; set; } =
+            System.Environment.GetEnvironmentVariable("ALONE_STARTUP_MODE") == "Activate" ? StartupMode.Activate : StartupMode.Launch;
     }
 }

@@ -1,4 +1,4 @@
-using System.Reflection;
+using System.Diagnostics;
 using AdventureLib;
 using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework;
@@ -148,26 +148,50 @@ namespace Alone.Tests
             Assert.Equal(2, ran);
             Assert.Equal(0, game.NumPopups);
         }
+    }
 
+    // Job 13: the phone starts a tombstoned game again with StartupMode Activate, before the first activation (which
+    // MonoGame raises before Initialize and LoadContent). MonoGame can't start its sound again in a process that has
+    // closed a Game, so that start runs in a test run of its own, after the "Game" collection, with ALONE_STARTUP_MODE.
+    [CollectionDefinition("Tombstone", DisableParallelization = true)]
+    public class TombstoneCollection
+    {
+    }
+
+    [Collection("Tombstone")]
+    public class TombstoneTests
+    {
         [Fact]
         public void ResumingATombstonedGameRestartsItWithWelcomeBack()
         {
-            game.SetGameState("Logo");
-            typeof(PhoneGameHost).GetField("activated", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fixture.Host, false);
-            PhoneApplicationService.Current.StartupMode = StartupMode.Activate;
-            try
+            if (PhoneApplicationService.Current.StartupMode != StartupMode.Activate)
             {
-                typeof(PhoneGameHost).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(fixture.Host, new object[] { fixture.Host, System.EventArgs.Empty });
-            }
-            finally
-            {
-                PhoneApplicationService.Current.StartupMode = StartupMode.Launch;
+                ProcessStartInfo run = new ProcessStartInfo("dotnet", "test \"" + GetType().Assembly.Location + "\" --filter " +
+                    nameof(ResumingATombstonedGameRestartsItWithWelcomeBack)) { RedirectStandardOutput = true };
+                run.Environment["ALONE_STARTUP_MODE"] = "Activate";
+                using (Process process = Process.Start(run))
+                {
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    Assert.True(process.ExitCode == 0 && output.Contains("Passed!"), output);
+                }
+                return;
             }
 
-            Assert.Equal("InGame", game.CurrentGameState);
-            Assert.Equal(1, game.NumPopups);
-            Assert.True(game.Paused);
+            using (PhoneGameHost host = new PhoneGameHost())
+            {
+                host.RunOneFrame();
+                AloneGame game = AloneGame.Instance;
+                Assert.Equal("InGame", game.CurrentGameState);
+                Assert.Equal(1, game.NumPopups);
+                Assert.True(game.Paused);
+
+                PixGameBase.InputManager.AddPressed("ContinueOrBack");
+                host.RunOneFrame();
+                host.RunOneFrame();
+                Assert.Equal(0, game.NumPopups);
+                Assert.False(game.Paused);
+            }
         }
     }
 }

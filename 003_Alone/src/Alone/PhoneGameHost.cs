@@ -44,12 +44,18 @@ namespace Alone
             }
             else
             {                        
-                if (PhoneApplicationService.Current.StartupMode == StartupMode.Activate)
-                {
-                    AloneGame.Instance.LoadPhoneStore();
-                }
-                
                 activated = true;                
+            }
+        }
+
+        // The first activation comes before LoadContent on the desktop: the resume waits until the game has loaded.
+        protected override void LoadContent()
+        {
+            base.LoadContent();
+
+            if (PhoneApplicationService.Current.StartupMode == StartupMode.Activate)
+            {
+                AloneGame.Instance.LoadPhoneStore();
             }
         }
     }
