@@ -170,7 +170,7 @@ namespace PixelEngine
         {
             int spriteSheetOffset = currentSequence.Frames[currentFrame] * spriteWidth;
             spriteSubRectangle.X = spriteSheetOffset % spriteSheetImage.Width;
-            spriteSubRectangle.Y = (spriteSheetOffset / spriteSheetImage.Width) * spriteSheetImage.Height;
+            spriteSubRectangle.Y = (spriteSheetOffset / spriteSheetImage.Width) * spriteHeight;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Reflection;
 using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -119,6 +120,11 @@ namespace Alone.Tests
             }
             Assert.Equal("Once", animation.CurrentSequence.Name);
             Assert.Equal(4 * 42, animation.SpriteSubRectangle.X);
+
+            PixAnimation rows = new PixAnimation(PixImageGen.CreateRectangleImage(2 * 42, 2 * 72, PixColor.White, PixColor.White), 42, 72);
+            rows.AddSequence("SecondRow", new[] { 3 });
+            rows.PlaySequence("SecondRow");
+            Assert.Equal(new Point(42, 72), rows.SpriteSubRectangle.Location);
         }
 
         [Fact]
@@ -137,6 +143,18 @@ namespace Alone.Tests
             Assert.Equal(new Rectangle(50, 20, 800, 480), backdrop.SrcRectangle);
             game.RemoveObject(backdrop);
 
+            PixDrawable part = new PixDrawable { Image = PixImageGen.CreateRectangleImage(4, 4, PixColor.Red, PixColor.Blue), SrcRectangle = new Rectangle(0, 0, 2, 2) };
+            part.Scale = 3;
+            Assert.Equal(6, part.Width);
+            part.Image = game.SingleWhitePixelImage;
+            part.Scale = 2;
+            Assert.Equal(2, part.Width);
+
+            fixture.Host.ResizeScreen(1600, 1200);
+            Matrix letterbox = (Matrix)typeof(XNAGame).GetField("spriteTransform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Host);
+            fixture.Host.ResizeScreen(800, 480);
+            Assert.Equal(new Vector2(1600, 1080), Vector2.Transform(new Vector2(800, 480), letterbox));
+
             ScreenFade fade = new ScreenFade(PixColor.Black, 0);
             fade.FadeOut(1);
             fade.Update(0.5f);
@@ -147,11 +165,13 @@ namespace Alone.Tests
             Drawn(fade.Draw);
             Assert.Equal(255 - 63, fade.Color.A);
 
-            PixText text = new PixText("AB") { Font = game.GetFont("Speech") };
+            PixText text = new PixText("AB");
             Assert.Equal(16, text.Width);
             text.Scale = 2;
             text.Append(7);
             Assert.Equal(new[] { "AB7", "48" }, new[] { text.Text, text.Width.ToString() });
+            text.Append(-3.25f, 1);
+            Assert.Equal("AB7-3.2", text.Text);
             Drawn(text.Draw);
         }
 
@@ -243,6 +263,13 @@ namespace Alone.Tests
                 system.Update(0.05f);
             }
             Assert.Equal(new[] { 10f, 0f }, new[] { spark.Y, spark.DY });
+
+            system.AddParticleType("Lasting", new PixParticleType { Frames = new[] { 0, 0 } });
+            system.Emit("Lasting", 0, 0, 0.5f);
+            PixParticle lasting = system.ActiveParticles.Last.Value;
+            system.Update(0.3f);
+            Assert.Equal(new[] { 0f, 1f }, new[] { lasting.CurrentFrame, lasting.Alpha });
+            Drawn(system.Draw);
 
             system.Emit("Spark", 0, 0, 0.5f);
             system.Clear();
@@ -365,9 +392,11 @@ namespace Alone.Tests
             mouse.UpdateState(new MouseState(5, 6, 120, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
             Assert.Equal(new[] { "down 5", "up", "wheel 120" }, events);
 
-            PixelEngine.MouseCursor cursor = new PixelEngine.MouseCursor("ArrowLeft", PixColor.Yellow, 1);
+            PixelEngine.MouseCursor cursor = new PixelEngine.MouseCursor("ArrowLeft", PixColor.Yellow, 2);
             cursor.Update(new MouseState(30, 40, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
             Assert.Equal(new Vector2(30, 40), cursor.ScreenPosition);
+            PixDrawable crosshair = (PixDrawable)typeof(PixelEngine.MouseCursor).GetField("crosshairTexture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cursor);
+            Assert.Equal(new object[] { PixColor.Yellow, 2f * game.GetImage("ArrowLeft").Width }, new object[] { crosshair.Color, crosshair.Width });
             Drawn(cursor.Draw);
         }
 
@@ -402,17 +431,18 @@ namespace Alone.Tests
         private class RecordingState : PixGameState
         {
             public List<string> Calls = new List<string>();
+            public float Percent;
 
             public override void Start() { Calls.Add("Start"); }
             public override void Stop() { Calls.Add("Stop"); }
             public override void Update(float secondsElapsed) { Calls.Add("Update"); }
-            public override bool UpdateTransition(float transitionPercent) { Calls.Add("Transition"); return true; }
+            public override bool UpdateTransition(float transitionPercent) { Calls.Add("Transition"); Percent = transitionPercent; return true; }
         }
 
         [Fact]
         public void GameStatesStartStopTransitionSuspendAndResume()
         {
-            RecordingState first = new RecordingState { TransitionMS = 0.5f };
+            RecordingState first = new RecordingState { TransitionMS = 1f };
             RecordingState second = new RecordingState { TransitionMS = 0.5f };
             RecordingState overlay = new RecordingState { UpdateWhenPaused = true };
             game.AddGameState("TestFirst", first);
@@ -425,7 +455,8 @@ namespace Alone.Tests
             Assert.Equal("TestSecond", game.CurrentGameState);
             game.Update(0.1f);
             Assert.Equal(new[] { "Start", "Update", "Transition" }, first.Calls);
-            game.Update(0.5f);
+            Assert.Equal(0.9f, first.Percent, 3);
+            game.Update(1f);
             Assert.Equal("Stop", first.Calls[first.Calls.Count - 1]);
 
             int resumed = 0;
@@ -480,6 +511,10 @@ namespace Alone.Tests
         {
             game.InitializeStorageManager();
             Assert.True(game.StorageIsAvailable);
+            StorageManager storage = new StorageManager();
+            storage.Reset();
+            storage.Update(0.1f);
+            Assert.True(storage.IsResolved);
             PixSaveState.DeleteAll();
             PixSaveState.SetInt("TestLevel", -3);
             PixSaveState.SetFloat("TestVolume", 0.25f);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using AdventureLib;
 using PixelEngine;
 using Xunit;
@@ -79,6 +81,46 @@ namespace Alone.Tests
             Assert.Equal(1, list.CurrentCount);
             Assert.Null(list.First.Next);
         }
+
+        // A list whose lock the test holds, so that a second remover waits at it while the first takes the item.
+        private class HeldList : ThreadSafeList<Item>
+        {
+            public object Lock { get { return lockObject; } }
+        }
+
+        [Fact]
+        public void TwoRemoversOfTheOnlyItemTakeItOnce()
+        {
+            foreach (bool fromFront in new[] { true, false })
+            {
+                HeldList list = new HeldList();
+                list.AddLast(new Item());
+                Exception failed = null;
+                Thread other = new Thread(() =>
+                {
+                    try
+                    {
+                        if (fromFront) list.RemoveFirst(); else list.RemoveLast();
+                    }
+                    catch (Exception e)
+                    {
+                        failed = e;
+                    }
+                });
+                lock (list.Lock)
+                {
+                    other.Start();
+                    while ((other.ThreadState & ThreadState.WaitSleepJoin) == 0)
+                    {
+                        Thread.Sleep(10);
+                    }
+                    list.RemoveFirst();
+                }
+                other.Join();
+                Assert.Null(failed);
+                Assert.Equal(0, list.CurrentCount);
+            }
+        }
     }
 
     [Collection("Game")]
@@ -138,6 +180,7 @@ namespace Alone.Tests
 
             staticParticle.Displacement = 12;
             system.Update(0.1f);
+            Assert.Equal(1, last.Alpha);
             Assert.InRange(last.X, 100 + (logo.Width - 1) * PixGame.PixelScale - 12, 100 + (logo.Width - 1) * PixGame.PixelScale + 12);
 
             system.AddParticleType("Fall", new SimplePhysicsParticle { Duration = 1 });

@@ -626,6 +626,7 @@ namespace PixelEngine
 					height = image.Height * scale;
 				}
 				srcRectangle = Rectangle.Empty;
+				haveSrcRectangle = false;
 			}
 		}
 
@@ -635,7 +636,12 @@ namespace PixelEngine
 			set
 			{
 				scale = value;
-				if( image != null )
+				if( haveSrcRectangle )
+				{
+					width = srcRectangle.Width * scale;
+					height = srcRectangle.Height * scale;
+				}
+				else if( image != null )
 				{
 					width = image.Width * scale;
 					height = image.Height * scale;
@@ -766,6 +772,7 @@ namespace PixelEngine
 			stringBuilder = new StringBuilder();
 			font = PixGame.Instance.DefaultFont;
 			stringBuilder.Append( text );
+			UpdateSize();
 		}
 
 
@@ -799,10 +806,15 @@ namespace PixelEngine
 		}
 		public void Append( float number, int sigDigits )
 		{
+			if( number < 0 )
+			{
+				stringBuilder.Append( '-' );
+				number = -number;
+			}
 			int intPart = (int)Math.Floor( number );
 			PixUtil.AppendNumber( stringBuilder, intPart );
 			stringBuilder.Append( '.' );
-			PixUtil.AppendNumber( stringBuilder, (int)Math.Floor( number - intPart ) );
+			PixUtil.AppendNumber( stringBuilder, (int)Math.Floor( (number - intPart) * Math.Pow( 10, sigDigits ) ), sigDigits );
 			UpdateSize();
 		}
 

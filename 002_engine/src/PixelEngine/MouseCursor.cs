@@ -29,7 +29,9 @@ namespace PixelEngine
             {
                 Image = PixGame.Instance.GetImage(textureName),
                 Depth = 0f,
-                DrawAbsolute = true
+                DrawAbsolute = true,
+                Color = color,
+                Scale = scale
             };
         }
 

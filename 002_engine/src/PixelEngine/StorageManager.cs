@@ -68,6 +68,9 @@ namespace PixelEngine
         {
             if (isDisabled)
                 return;
+
+            // Isolated storage needs no device to be chosen: it is resolved again at once.
+            isResolved = true;
         }
     }
 }

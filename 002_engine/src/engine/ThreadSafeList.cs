@@ -108,11 +108,11 @@ namespace PixelEngine
         /// </summary>
 		public void RemoveFirst()
 		{
-			if (currentCount == 0)
-				return;
-
 			lock (lockObject)
 			{
+				if (currentCount == 0)
+					return;
+
 				nodePool.ReleaseObject(first);
 
 				if (last == first)
@@ -134,11 +134,11 @@ namespace PixelEngine
         /// </summary>
 		public void RemoveLast()
 		{
-			if (currentCount == 0)
-				return;
-
 			lock (lockObject)
 			{
+				if (currentCount == 0)
+					return;
+
 				nodePool.ReleaseObject(last);
 
 				if (last == first)

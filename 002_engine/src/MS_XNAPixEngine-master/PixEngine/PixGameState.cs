@@ -71,7 +71,7 @@ namespace PixelEngine
             {
                 return false;
             }
-            return UpdateTransition(transitionSecondsSoFar / 0.5f);
+            return UpdateTransition(transitionSecondsSoFar / transitionSeconds);
         }
 
         /// <summary>

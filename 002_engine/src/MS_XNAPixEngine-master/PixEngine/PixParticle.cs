@@ -16,7 +16,7 @@ namespace PixelEngine
         {
             get
             {
-                return Math.Max(1 - elapsed / Type.Duration, 0);
+                return Type.Duration > 0 ? Math.Max(1 - elapsed / Type.Duration, 0) : 1;
             }
         }
         private float elapsed;
@@ -51,7 +51,7 @@ namespace PixelEngine
             elapsed += secondsElapsed;
             if (Duration > 0 && elapsed >= Duration) return false;
 
-            if (Type.Frames != null)
+            if (Type.Frames != null && Duration > 0)
             {
                 currentFrame = (int)Math.Floor(elapsed / Duration * Type.Frames.Length);
             }

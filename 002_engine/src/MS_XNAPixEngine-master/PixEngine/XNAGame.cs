@@ -204,7 +204,7 @@ namespace PixelEngine
             spriteScale = (float)screenWidth / pixGame.ScreenWidth;
             spriteTransform =
                 Matrix.CreateScale(spriteScale, spriteScale, 1) *
-                Matrix.CreateTranslation(0, (screenHeight - pixGame.ScreenHeight) / (2 * spriteScale), 0);
+                Matrix.CreateTranslation(0, (screenHeight - pixGame.ScreenHeight * spriteScale) / 2, 0);
         }
 
         internal void UpdateSignedInGamer(PlayerIndex playerIndex)
