@@ -56,7 +56,7 @@ namespace AdventureLib
                 TextColor = textColor,
                 HorizontalAlignment = EHorizontalAlignment.Left,
                 HorizontalPadding = 5
-            }; ;
+            };
             interactDisplay.Children.Add(interactText);
 
             interactDisplay.Visible = false;

@@ -48,8 +48,8 @@ namespace AdventureLib
 
         public Door(string doorImage)
         {
-            PixImage pixel = PixGame.Instance.GetImage(doorImage);
-            Animation = new PixAnimation(pixel, pixel.Width, pixel.Height);
+            PixImage image = PixGame.Instance.GetImage(doorImage);
+            Animation = new PixAnimation(image, image.Width, image.Height);
             Animation.AddSequence("Closed", new int[] { 0 });
 
             ActionString = "Open Door";

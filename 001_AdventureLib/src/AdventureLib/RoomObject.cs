@@ -13,8 +13,8 @@ namespace AdventureLib
 
         protected void InitializeFromSimpleImage(string textureName)
         {
-            PixImage pixel = PixGame.Instance.GetImage(textureName);
-            Animation = new PixAnimation(pixel, pixel.Width, pixel.Height);
+            PixImage image = PixGame.Instance.GetImage(textureName);
+            Animation = new PixAnimation(image, image.Width, image.Height);
             Animation.AddSequence("Default", new int[] { 0 });
         }
 

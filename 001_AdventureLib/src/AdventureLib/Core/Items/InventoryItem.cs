@@ -63,7 +63,7 @@ namespace AdventureLib
         {
             var image = PixGame.Instance.GetImage(imageName);
             Animation = new PixAnimation(image, image.Width, image.Height);
-            Animation.AddSequence("Default", new int[1], 0f, false);
+            Animation.AddSequence("Default", new int[] { 0 });
             CollisionPriority = 0.1f;
         }
         public InventoryItem()

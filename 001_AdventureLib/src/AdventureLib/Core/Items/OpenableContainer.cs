@@ -7,7 +7,7 @@ namespace AdventureLib
         private string _name;
         private string _openAnimationSequence;
         private string _closedAnimationSequence;
-        public new string Name
+        public string Name
         {
             get => _name;
             set => _name = value;
