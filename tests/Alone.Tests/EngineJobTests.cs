@@ -442,8 +442,8 @@ namespace Alone.Tests
         [Fact]
         public void GameStatesStartStopTransitionSuspendAndResume()
         {
-            RecordingState first = new RecordingState { TransitionMS = 1f };
-            RecordingState second = new RecordingState { TransitionMS = 0.5f };
+            RecordingState first = new RecordingState { TransitionSeconds = 1f };
+            RecordingState second = new RecordingState { TransitionSeconds = 0.5f };
             RecordingState overlay = new RecordingState { UpdateWhenPaused = true };
             game.AddGameState("TestFirst", first);
             game.AddGameState("TestSecond", second);

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 namespace PixelEngine
 {
     /// <summary>
-    /// An entity that contains an animation instance as its image work package.
+    /// An entity that draws its image from an animation instance.
     /// </summary>
     public class AnimatedPixEntity : PixEntity
     {

@@ -18,7 +18,7 @@ namespace PixelEngine
         public float BorderThickness
         {
             get { return borderThickness; }
-            set { borderThickness = value; leftWrapWdith = rightWrapWidth = topWrapHeight = bottomWrapHeight = borderThickness; }
+            set { borderThickness = value; leftWrapWidth = rightWrapWidth = topWrapHeight = bottomWrapHeight = borderThickness; }
         }
 
         public Border()

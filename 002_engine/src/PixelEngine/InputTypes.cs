@@ -36,7 +36,7 @@ namespace PixelEngine
     {
         public int TouchID;
         public Vector2 StartPosition;
-        public Vector2 LastPostion;
+        public Vector2 LastPosition;
         public Vector2 LastDelta;
         public float LastSecondsElapsed;
         public float TotalSecondsElapsed;

@@ -482,7 +482,7 @@ namespace PixelEngine
             //We can handle this two ways: either immediately shutting down or transitioning slowly.
             if (currentGameState != null && stopPrevious)
             {
-                if (state.TransitionMS == 0)
+                if (state.TransitionSeconds == 0)
                 {
                     currentGameState.Stop();
                 }

@@ -34,7 +34,7 @@ namespace PixelEngine
                 suspended = value;
             }
         }
-        public float TransitionMS
+        public float TransitionSeconds
         {
             get
             {

@@ -84,13 +84,13 @@ namespace PixelEngine
             return PixImage.FromColorData(data, width, height);
         }
 
-        public static void SetTexturePixel(ref PixColor[] data, int height, int x, int y, PixColor color)
+        public static void SetTexturePixel(ref PixColor[] data, int width, int x, int y, PixColor color)
         {
-            data[x + y * height] = color;
+            data[x + y * width] = color;
         }
-        public static PixColor GetTexturePixel(ref PixColor[] data, int height, int x, int y)
+        public static PixColor GetTexturePixel(ref PixColor[] data, int width, int x, int y)
         {
-            return data[x + y * height];
+            return data[x + y * width];
         }
     }
 }

@@ -65,9 +65,9 @@ namespace PixelEngine
         }
 
         // Return a Vector2 with length randomly between min and max, pointing in a random direction.
-        public Vector2 RandomVector(float minLength, float maxLengh)
+        public Vector2 RandomVector(float minLength, float maxLength)
         {
-            float length = minLength + Next() * (maxLengh - minLength);
+            float length = minLength + Next() * (maxLength - minLength);
             return PixUtil.GetAngleUnitVector(Next() * MathHelper.TwoPi) * length;
         }
     }

@@ -262,9 +262,9 @@ namespace PixelEngine
                 switch (pixTouch.TouchState)
                 {
                     case EPixTouchState.Moved:
-                        touchStatusObj.LastDelta = pixTouch.Position - touchStatusObj.LastPostion;
+                        touchStatusObj.LastDelta = pixTouch.Position - touchStatusObj.LastPosition;
                         userInterface.HandleGesture(new PixGesture { GestureType = EPixGestureType.Drag, Position = pixTouch.Position, Delta = touchStatusObj.LastDelta });
-                        touchStatusObj.LastPostion = pixTouch.Position;
+                        touchStatusObj.LastPosition = pixTouch.Position;
                         touchStatus[pixTouch.TouchID] = touchStatusObj;
                         break;
                     case EPixTouchState.Held:
@@ -294,7 +294,7 @@ namespace PixelEngine
             {
                 if (pixTouch.TouchState == EPixTouchState.Pressed)
                 {
-                    touchStatus[pixTouch.TouchID] = new PixTouchStatus { StartPosition = pixTouch.Position, LastPostion = pixTouch.Position, PositionOfLastVelocitySample = pixTouch.Position };
+                    touchStatus[pixTouch.TouchID] = new PixTouchStatus { StartPosition = pixTouch.Position, LastPosition = pixTouch.Position, PositionOfLastVelocitySample = pixTouch.Position };
                 }
             }
         }

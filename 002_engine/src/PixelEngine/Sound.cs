@@ -93,10 +93,10 @@ namespace PixelEngine
         /// Applies 3D sound, using the specified position for the emitter (eg. source of the sound).
         /// You can only apply one 3D sound per instance of PixSound. Calling again will override the previous sound.
         /// </summary>
-        /// <param name="postion">The location of the sound to source the sound. This is in world units, not 2D units you would typically use.</param>
-        public void Apply3D(Vector3 postion)
+        /// <param name="position">The location of the sound to source the sound. This is in world units, not 2D units you would typically use.</param>
+        public void Apply3D(Vector3 position)
         {
-            audioEmitter.Position = postion;
+            audioEmitter.Position = position;
             instance.Apply3D(PixSoundInstance.AudioListener, audioEmitter);
         }
     }

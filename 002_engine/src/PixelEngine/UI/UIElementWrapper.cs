@@ -5,7 +5,7 @@ namespace PixelEngine.UI
 {
     public class UIElementWrapper : UIElement
     {
-        protected float leftWrapWdith = 0;
+        protected float leftWrapWidth = 0;
         protected float rightWrapWidth = 0;
 
         protected float topWrapHeight = 0;
@@ -27,7 +27,7 @@ namespace PixelEngine.UI
             {
                 child.GetSize(out width, out height);
             }
-            width += leftWrapWdith + rightWrapWidth;
+            width += leftWrapWidth + rightWrapWidth;
             height += topWrapHeight + bottomWrapHeight;
         }
 
@@ -36,8 +36,8 @@ namespace PixelEngine.UI
             if (child != null)
             {
                 child.SetLayout(new UILayout(
-                    new Vector2(ContentLayout.Offset.X + leftWrapWdith, ContentLayout.Offset.Y + topWrapHeight),
-                    ContentLayout.Width - (leftWrapWdith + rightWrapWidth),
+                    new Vector2(ContentLayout.Offset.X + leftWrapWidth, ContentLayout.Offset.Y + topWrapHeight),
+                    ContentLayout.Width - (leftWrapWidth + rightWrapWidth),
                     ContentLayout.Height - (topWrapHeight + bottomWrapHeight),
                     ContentLayout.Alpha * alpha
                 ));
