@@ -8,8 +8,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 #endif
-using ContentPath = System.IO.Path;
-using SysIO = System.IO;
+using System.IO;
 using System.Text;
 
 namespace PixelEngine
@@ -314,9 +313,9 @@ namespace PixelEngine
             base.Draw(gameTime);
         }
 
-        public SysIO.Stream OpenContentStream(string contentPath)
+        public Stream OpenContentStream(string contentPath)
         {
-            return TitleContainer.OpenStream(ContentPath.Combine(ActiveContentManager.RootDirectory, contentPath));
+            return TitleContainer.OpenStream(Path.Combine(ActiveContentManager.RootDirectory, contentPath));
         }
 
         //
@@ -325,7 +324,7 @@ namespace PixelEngine
 
         public PixImage LoadImage(string name, string imagePath)
         {
-            using (SysIO.Stream stream = OpenContentStream(imagePath + ".png"))
+            using (Stream stream = OpenContentStream(imagePath + ".png"))
             {
                 return new PixImage(Texture2D.FromStream(GraphicsDevice, stream));
             }
@@ -333,7 +332,7 @@ namespace PixelEngine
 
         public PixSound LoadSound(string name, string soundPath)
         {
-            using (SysIO.Stream stream = OpenContentStream(soundPath + ".wav"))
+            using (Stream stream = OpenContentStream(soundPath + ".wav"))
             {
                 return new PixSound(name, SoundEffect.FromStream(stream));
             }
@@ -341,7 +340,7 @@ namespace PixelEngine
 
         public PixMusic LoadMusic(string name, string musicPath)
         {
-            string songPath = ContentPath.Combine(AppContext.BaseDirectory, ActiveContentManager.RootDirectory, musicPath + ".ogg");
+            string songPath = Path.Combine(AppContext.BaseDirectory, ActiveContentManager.RootDirectory, musicPath + ".ogg");
             return new PixMusic(name, Song.FromUri(name, new Uri(songPath.Replace('\\', '/'))));
         }
 
