@@ -98,7 +98,7 @@ namespace PixelEngine
         /// <returns>The XNA color structure representing the color values of this PixColor.</returns>
         public Microsoft.Xna.Framework.Color ToXNAColor()
         {
-            return new Microsoft.Xna.Framework.Color((int)R, (int)G, (int)B, (int)A);
+            return new Microsoft.Xna.Framework.Color(R, G, B, A);
         }
     }
 

@@ -86,7 +86,7 @@ namespace PixelEngine
 
         private void UpdateColor()
         {
-            drawable.Color = new PixColor((int)color.R, (int)color.G, (int)color.B, (int)(ContentLayout.Alpha * alpha * 255f));
+            drawable.Color = new PixColor(color.R, color.G, color.B, (int)(ContentLayout.Alpha * alpha * 255f));
         }
 
         protected override void DrawContents()

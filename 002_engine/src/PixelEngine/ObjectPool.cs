@@ -1,5 +1,3 @@
-using System;
-
 namespace PixelEngine
 {
     public class ObjectPool<T> where T : class, IInitializable, new()
@@ -12,14 +10,13 @@ namespace PixelEngine
         {
             for (int i = 0; i < size; ++i)
             {
-                pool.AddLast(Activator.CreateInstance(typeof(T)) as T);
+                pool.AddLast(new T());
             }
         }
 
         public T ObtainObject()
         {
             T obj;
-            obj = default(T);
             if (pool.CurrentCount > 0)
             {
                 obj = pool.First.Value;
@@ -27,7 +24,7 @@ namespace PixelEngine
             }
             else
             {
-                obj = Activator.CreateInstance(typeof(T)) as T;
+                obj = new T();
             }
 
             obj.Initialize();

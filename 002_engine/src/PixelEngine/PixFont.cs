@@ -52,7 +52,6 @@ namespace PixelEngine
                 {
                     startOffset++;
                 }
-                rowHeight = 0;
                 rowHeight = startOffset;
                 while (!IsEdge(data, startOffset, rowHeight))
                 {
@@ -60,8 +59,7 @@ namespace PixelEngine
                 }
                 rowHeight -= startOffset;
 
-                int xOffset = 0, yOffset = 0;
-                xOffset = yOffset = startOffset;
+                int xOffset = startOffset, yOffset = startOffset;
 
                 for (int i = 0; i < numGlyphs; i++)
                 {
@@ -112,16 +110,16 @@ namespace PixelEngine
                 }
                 for (int i = 0; i < 26; i++)
                 {
-                    int index = i + ((int)'A' - startGlyph);
+                    int index = i + ('A' - startGlyph);
                     glyphs[index].X = i * 8;
                     glyphs[index].Y = 0;
-                    index = i + ((int)'a' - startGlyph);
+                    index = i + ('a' - startGlyph);
                     glyphs[index].X = i * 8;
                     glyphs[index].Y = 0;
                 }
                 for (int i = 0; i < 10; i++)
                 {
-                    int index = i + ((int)'0' - startGlyph);
+                    int index = i + ('0' - startGlyph);
                     glyphs[index].X = i * 8;
                     glyphs[index].Y = 8;
                 }
@@ -144,7 +142,7 @@ namespace PixelEngine
 
         public Rectangle GetGlyph(char c)
         {
-            return glyphs[(int)c - startGlyph];
+            return glyphs[c - startGlyph];
         }
 
         /// <summary>
@@ -167,7 +165,7 @@ namespace PixelEngine
                 if (c < startGlyph || c > startGlyph + numGlyphs - 1)
                     c = '?';
 
-                Rectangle glyphRectangle = glyphs[(int)c - 32];
+                Rectangle glyphRectangle = glyphs[c - startGlyph];
 
                 PixGame.Instance.DrawImageAbsolute(fontImage, xOffset, yOffset, depth, ref glyphRectangle, color, scale);
                 xOffset += (glyphRectangle.Width + Spacing) * scale;
@@ -204,7 +202,7 @@ namespace PixelEngine
                 if (c < startGlyph || c > startGlyph + numGlyphs - 1)
                     c = '?';
 
-                Rectangle glyphRectangle = glyphs[(int)c - 32];
+                Rectangle glyphRectangle = glyphs[c - startGlyph];
                 rowWidth += (glyphRectangle.Width + Spacing) * scale;
             }
             width = Math.Max(width, rowWidth);

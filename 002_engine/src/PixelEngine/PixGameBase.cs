@@ -560,8 +560,7 @@ namespace PixelEngine
         {
             using (StreamReader sr = new StreamReader(gameHost.OpenContentStream(textPath)))
             {
-                string text = sr.ReadToEnd();
-                return text;
+                return sr.ReadToEnd();
             }
         }
 
@@ -657,7 +656,6 @@ namespace PixelEngine
         //Plays background music, with the given name.
         public bool PlayBackgroundMusic(string musicName)
         {
-            bool played = true;
             if (!MusicEnabled)
             {
                 return false;
@@ -667,7 +665,7 @@ namespace PixelEngine
             if (!MediaPlayer.GameHasControl && !musicOverrideEnabled) return false;
             MediaPlayer.Play(music[musicName].Music);
             MediaPlayer.IsRepeating = true;
-            return played;
+            return true;
         }
 
         //Stops background music if it is playing.
@@ -877,8 +875,7 @@ namespace PixelEngine
             XmlSerializer serializer = new XmlSerializer(objectType);
             using (Stream fileStream = OpenSaveFile(filename, true, false))
             {
-                object o = serializer.Deserialize(fileStream);
-                return o;
+                return serializer.Deserialize(fileStream);
             }
         }
 

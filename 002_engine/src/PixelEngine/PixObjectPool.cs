@@ -5,7 +5,7 @@ namespace PixelEngine
         public PixObjectPool(int size) : base(size) { }
         public PixObject ObtainPixObject()
         {
-            return ObtainObject() as PixObject;
+            return ObtainObject();
         }
         public void ReleasePixObject(PixObject obj)
         {

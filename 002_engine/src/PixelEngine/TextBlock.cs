@@ -7,7 +7,6 @@ namespace PixelEngine
     {
         private PixText text;
         private float textWidth, textHeight;
-		private float absTextHeight;
 
         private PixColor baseColor = PixColor.White;
 
@@ -84,7 +83,7 @@ namespace PixelEngine
 
         private void UpdateTextColor()
         {
-            text.Color = new PixColor((int)baseColor.R, (int)baseColor.G, (int)baseColor.B, (int)((float)baseColor.A * ContentLayout.Alpha));
+            text.Color = new PixColor(baseColor.R, baseColor.G, baseColor.B, (int)(baseColor.A * ContentLayout.Alpha));
             text.X = ContentLayout.Offset.X;
             text.Y = ContentLayout.Offset.Y;
         }
@@ -104,7 +103,6 @@ namespace PixelEngine
         {
             textWidth = text.Width;
             textHeight = text.Height;
-			absTextHeight = textWidth;
         }
     }
 }

@@ -31,11 +31,11 @@ namespace PixelEngine
 
         public void AddLine(string text)
         { 
-            TextBlock block = null;
+            TextBlock block;
 
             if (Children.Count > 0 && Children.Count >= numLines)
             {
-                block = ((TextBlock)Children[0]);
+                block = (TextBlock)Children[0];
                 Children.RemoveAt(0); 
             }
             else

@@ -132,9 +132,7 @@ namespace PixelEngine
         {
             if (activeInputUIElement != null)
             {
-                UIElement iele = activeInputUIElement;
-
-                iele.HandleInput(PixGameBase.InputManager);
+                activeInputUIElement.HandleInput(PixGameBase.InputManager);
             }
         }
 

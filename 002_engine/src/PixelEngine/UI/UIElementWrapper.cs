@@ -52,7 +52,7 @@ namespace PixelEngine.UI
 
         public override bool HandleTouch(PixTouch touch)
         {
-            if (!(child == null || !child.Visible))
+            if (child != null && child.Visible)
                 return child.HandleTouch(touch);
 
             return false;
@@ -60,7 +60,7 @@ namespace PixelEngine.UI
 
         public override bool HandleGesture(PixGesture gesture)
         {
-            if (!(child == null || !child.Visible))
+            if (child != null && child.Visible)
                 return child.HandleGesture(gesture);
 
             return false;
@@ -68,7 +68,7 @@ namespace PixelEngine.UI
 
         public override void HandleInput(PixInputManager inputManager)
         {
-            if (!(child == null || !child.Visible)) child.HandleInput(inputManager);
+            if (child != null && child.Visible) child.HandleInput(inputManager);
         }
     }
 }
