@@ -9,7 +9,7 @@ namespace Alone
 
         public override bool HasObjectLeft(float y)
         {
-            Hallway hallway = ((Hallway)(AloneGame.Instance.GetRoom("Hallway")));
+            Hallway hallway = (Hallway)AloneGame.Instance.GetRoom("Hallway");
             return hallway.SideDoor.Open;
         }
 
@@ -31,10 +31,10 @@ namespace Alone
             AddObject(cupboard);
             cupboard.ItemInteract(new ClockKey());
 
-            SimpleObject mysterBox = new SimpleObject("Dresser");
-            mysterBox.X = StartX + (PixGame.PixelScale * 70);
-            mysterBox.Y = FloorBack - mysterBox.Height;
-            AddObject(mysterBox);
+            SimpleObject dresser = new SimpleObject("Dresser");
+            dresser.X = StartX + (PixGame.PixelScale * 70);
+            dresser.Y = FloorBack - dresser.Height;
+            AddObject(dresser);
 
             SimpleObject parentsBed = new SimpleObject("BedParents");
             parentsBed.X = EndX - parentsBed.Width - (PixGame.PixelScale * 10);

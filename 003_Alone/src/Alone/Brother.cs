@@ -48,7 +48,7 @@ namespace Alone
 
         public Brother()
         {
-			Animation = new PixAnimation((AloneGame.Instance as PixelEngine.PixGameBase).GetImage("Brother"), 6 * PixGame.PixelScale, 9 * PixGame.PixelScale);
+			Animation = new PixAnimation(AloneGame.Instance.GetImage("Brother"), 6 * PixGame.PixelScale, 9 * PixGame.PixelScale);
 
 			Animation.AddSequence("Stand", new int[] { 0 });
             Animation.AddSequence("WalkLeft", new int[] { 0, 1 }, 0, true, Step);
@@ -123,8 +123,8 @@ namespace Alone
                 return false;
             }
 
-            Animation.SpriteSheetImage = Image = (AloneGame.Instance as PixelEngine.PixGameBase).GetImage("BrotherPyjamas");
-            (PixGame.Instance as PixelEngine.PixGameBase).PlaySound("Zipper", Room.Volume);
+            Animation.SpriteSheetImage = Image = AloneGame.Instance.GetImage("BrotherPyjamas");
+            PixGame.Instance.PlaySound("Zipper", Room.Volume);
             AloneGame.Instance.Player.Item = null;
             readyForBed = true;
 
@@ -134,7 +134,7 @@ namespace Alone
 			return true;
 		}
 
-		public override void Interact(PixelEngine.PixEntity entity)
+		public override void Interact(PixEntity entity)
 		{
             SayText("Hee hee!", 2);
 
@@ -154,7 +154,7 @@ namespace Alone
         {
             if (Room == AloneGame.Instance.CurrentRoom)
             {
-                (PixGame.Instance as PixelEngine.PixGameBase).PlaySound("Step");
+                PixGame.Instance.PlaySound("Step");
             }
         }
 
@@ -194,7 +194,7 @@ namespace Alone
                         SayText("Cool, " + (item.IsNamePlural ? "some " : "a ") + item.Name + "!", 2);
                         lastHeldItem = item;
                         itemInteractSeconds = 0;
-                        (PixGame.Instance as PixelEngine.PixGameBase).PlaySound(item.Sound, Room.Volume);
+                        PixGame.Instance.PlaySound(item.Sound, Room.Volume);
 
                         if (item is ComicBook)
                         {
@@ -286,7 +286,7 @@ namespace Alone
                 item.Room = Room;
                 PixGame.Instance.AddObject(item);
 
-                (PixGame.Instance as PixelEngine.PixGameBase).PlaySound(item.Sound, Room.Volume);
+                PixGame.Instance.PlaySound(item.Sound, Room.Volume);
 
                 item = null;
                 itemInteractSeconds = 0;
@@ -534,7 +534,7 @@ namespace Alone
 
             float bestPosition = 0;
             float bestNoBacktrackPosition = 0;
-            bool useNoBacktrackPOsition = false;
+            bool useNoBacktrackPosition = false;
 
             var targetVector = new Vector2(targetObject.X, targetObject.BoundingBox.Bottom);
 
@@ -548,7 +548,7 @@ namespace Alone
                         bestDistance = dist;
                         bestPosition = door.X + door.Width / 2f;
                         bestRoom = door.OtherDoor.Room;
-                        useNoBacktrackPOsition = false;
+                        useNoBacktrackPosition = false;
                     }
                 }
             }
@@ -562,7 +562,7 @@ namespace Alone
                     bestPosition = Room.StartX - Width - 2 * PixGame.PixelScale;
                     bestRoom = Room.GetRoomToLeft();
                     bestNoBacktrackPosition = Room.StartX + 2 * PixGame.PixelScale;
-                    useNoBacktrackPOsition = true;
+                    useNoBacktrackPosition = true;
                 }
             }
 
@@ -575,7 +575,7 @@ namespace Alone
                     bestPosition = Room.EndX + 2 * PixGame.PixelScale;
                     bestRoom = Room.GetRoomToRight();
                     bestNoBacktrackPosition = Room.EndX - Width - 2 * PixGame.PixelScale;
-                    useNoBacktrackPOsition = true;
+                    useNoBacktrackPosition = true;
                 }
             }
 
@@ -583,7 +583,7 @@ namespace Alone
             {
                 desiredPosition = bestPosition;
                 visitedRooms[bestRoom] = true;
-                if (useNoBacktrackPOsition)
+                if (useNoBacktrackPosition)
                 {
                     backStack.Push(bestNoBacktrackPosition);
                 }

@@ -49,19 +49,19 @@ namespace Alone
 		{
 			if (!(item is Pyjamas))
 			{
-				((AlonePlayer)AloneGame.Instance.Player).SayText("That would be silly.", 2);
+				AloneGame.Instance.Player.SayText("That would be silly.", 2);
 				return false;
 			}
 
 			if (!((Pyjamas)item).Clean)
 			{
-				((AlonePlayer)AloneGame.Instance.Player).SayText("Contrary to popular belief,\ndryers do not clean clothes.", 2);
+				AloneGame.Instance.Player.SayText("Contrary to popular belief,\ndryers do not clean clothes.", 2);
 				return false;
 			}
 
 			if (!((Pyjamas)item).Wet)
 			{
-				((AlonePlayer)AloneGame.Instance.Player).SayText("The pyjamas are already dry!", 2);
+				AloneGame.Instance.Player.SayText("The pyjamas are already dry!", 2);
 				return false;
 			}
 
@@ -102,7 +102,7 @@ namespace Alone
                 {
                     ((Pyjamas)Item).Name = "Clean Pyjamas";
                     ((Pyjamas)Item).Wet = false;
-					((AnimatedPixEntity)Item).Animation.PlaySequence("Clean");
+					Item.Animation.PlaySequence("Clean");
 					Animation.PlaySequence("Closed");
                     operateSound.Stop();
                     operateSound = null;

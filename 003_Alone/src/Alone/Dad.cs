@@ -70,7 +70,7 @@ namespace Alone
                     Animation.PlaySequence("ChangeChannel", 0, true);
                     TV.ChangeChannel();
 					AloneGame.Instance.Player.UpdateContext();
-                    ChangeChannelSeconds = 5.0f + (float)PixGameBase.Random.Next() * 5;
+                    ChangeChannelSeconds = 5.0f + PixGameBase.Random.Next() * 5;
                 }
             }
 		}

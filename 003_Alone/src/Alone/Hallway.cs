@@ -88,7 +88,7 @@ namespace Alone
         {
             if (y > AtticFloor)
             {
-                Bedroom bedroom = ((Bedroom)(AloneGame.Instance.GetRoom("Bedroom")));
+                Bedroom bedroom = (Bedroom)AloneGame.Instance.GetRoom("Bedroom");
                 return bedroom.SideDoor.Open;
             }
             else

@@ -197,7 +197,7 @@ namespace Alone
             PixGame.Instance.AddObject(kidOnBus);
 
             currentX = 0;
-            currentY = (float)PixGame.Random.Next() * (PixGame.PixelScale * 2);
+            currentY = PixGame.Random.Next() * (PixGame.PixelScale * 2);
 
             doBus = true;
 
@@ -247,12 +247,12 @@ namespace Alone
                     busSound.SetVolume(1 - AloneGame.Instance.CurrentOverlayAlpha);
 
                 if (PixGame.Random.Next() < 0.05f)
-                    desiredY = (float)PixGame.Random.Next() * (PixGame.PixelScale * 2);
+                    desiredY = PixGame.Random.Next() * (PixGame.PixelScale * 2);
 
 
                 currentY = PixUtil.Lerp(currentY, desiredY, 0.04f);
 
-                PixGame.Instance.CameraY = (float)(int)currentY;            
+                PixGame.Instance.CameraY = (int)currentY;            
             }
         }
     }    

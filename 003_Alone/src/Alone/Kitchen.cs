@@ -14,7 +14,7 @@ namespace Alone
         private Table table;
 
         public Kitchen()
-            : base(AdventureLib.Room.RoomWidth, 0, "Kitchen")
+            : base(RoomWidth, 0, "Kitchen")
         {
             HasLeftExit = true;
             HasRightExit = true;

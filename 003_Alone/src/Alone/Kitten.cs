@@ -23,7 +23,7 @@ namespace Alone
         {
             onGround = true;
 
-            Animation = new PixAnimation((PixelEngine.PixGame.Instance as PixelEngine.PixGameBase).GetImage("Kitten"), 8 * PixGame.PixelScale, 7 * PixGame.PixelScale);
+            Animation = new PixAnimation(PixGame.Instance.GetImage("Kitten"), 8 * PixGame.PixelScale, 7 * PixGame.PixelScale);
 
             Animation.AddSequence("StandRight", new int[] { 0 });
 
@@ -74,7 +74,7 @@ namespace Alone
 
                 if (PixGameBase.Random.Next() < 0.5f)
                 {
-                    (PixGame.Instance as PixelEngine.PixGameBase).PlaySound(meowBucket.Choose(), Room.Volume);
+                    PixGame.Instance.PlaySound(meowBucket.Choose(), Room.Volume);
                 }
 
                 bool jumpRight = PixGameBase.Random.Next() < 0.5f;
@@ -83,9 +83,7 @@ namespace Alone
                 {
                     var targetBottom = target.BoundingBox.Bottom;
 
-                    float yDist;
-
-                    yDist = Math.Abs(targetBottom - BoundingBox.Bottom);
+                    float yDist = Math.Abs(targetBottom - BoundingBox.Bottom);
                     if (yDist < 2 * PixGame.PixelScale)
                     {
                         var xDist = target.MidX - MidX;

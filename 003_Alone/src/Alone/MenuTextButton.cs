@@ -41,7 +41,7 @@ namespace Alone
 
 		private bool MenuTextButton_Clicked(object sender, UIGestureEventArgs e)
 		{
-			((PixGameBase)PixGame.Instance).PlaySound("MenuSelect");
+			PixGame.Instance.PlaySound("MenuSelect");
 			selectAction.Invoke();
 			return true;
 		}

@@ -18,7 +18,7 @@ namespace Alone
 
         public Neighbor()
         {
-            Animation = new PixAnimation((PixelEngine.PixGame.Instance as PixelEngine.PixGameBase).GetImage("Neighbor"), 8 * PixGame.PixelScale, 19 * PixGame.PixelScale);
+            Animation = new PixAnimation(PixGame.Instance.GetImage("Neighbor"), 8 * PixGame.PixelScale, 19 * PixGame.PixelScale);
 
             Animation.AddSequence("Stand", new int[] { 0 }, 0);
             Animation.AddSequence("MowLeft", new int[] { 0,1 }, 6, true);

@@ -19,9 +19,8 @@ namespace Alone
 			Animation = new PixAnimation(image, image.Width / 2, image.Height);
 			Animation.AddSequence("Default", new int[] { 0 }, 0);
 
-            var car = new RCCar();
+            car = new RCCar();
             car.CarAsItem = this;
-			this.car = car;
             IsInteractable = true;
         }
 

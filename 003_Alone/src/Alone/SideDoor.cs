@@ -59,21 +59,21 @@ namespace Alone
 
 			if (Open)
 			{
-				((PixCollidableObject)entity).X = X - (PixGame.PixelScale * 3);
+				entity.X = X - (PixGame.PixelScale * 3);
 				Image = Animation.SpriteSheetImage = closedImage;
 				Mask = closedMask;
 				Depth = 0.8f;
 			}
 			else 
 			{
-				Rectangle bb = ((PixCollidableObject)entity).BoundingBox;
+				Rectangle bb = entity.BoundingBox;
 				if (bb.Right > BoundingBox.Right)
 				{
 					if (!OpenableFromRight)
 					{
 						if (entity is AlonePlayer)
 						{
-							((AloneGame)AloneGame.Instance).Player.SayText("It is locked.", 2);
+							AloneGame.Instance.Player.SayText("It is locked.", 2);
 							PixGame.Instance.PlaySound("Click", Math.Max(Room.Volume, Room.GetRoomToRight().Volume));
 						}
 						return;
@@ -83,7 +83,7 @@ namespace Alone
 				{
 					if (entity is AlonePlayer)
 					{
-						((AloneGame)AloneGame.Instance).Player.SayText("It is locked.", 2);
+						AloneGame.Instance.Player.SayText("It is locked.", 2);
 						PixGame.Instance.PlaySound("Click", Math.Max(Room.Volume, Room.GetRoomToRight().Volume));
 					}
 					return;

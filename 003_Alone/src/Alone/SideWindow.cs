@@ -32,9 +32,9 @@ namespace Alone
 			base.Interact(entity);
 			if (Open)
 			{
-				((PixCollidableObject)entity).X = ((PixCollidableObject)entity).X < MidX ?
-					BoundingBox.Right : MidX - ((PixCollidableObject)entity).Width;
-				((RoomObject)entity).Room = ((AloneGame)AloneGame.Instance).GetContainingRoom(entity);
+				entity.X = entity.X < MidX ?
+					BoundingBox.Right : MidX - entity.Width;
+				((RoomObject)entity).Room = AloneGame.Instance.GetContainingRoom(entity);
 				PixGame.Instance.PlaySound("Ladder", Math.Max(Room.Volume, Room.GetRoomToLeft().Volume));
 			}
 			else

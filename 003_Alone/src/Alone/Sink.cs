@@ -43,11 +43,11 @@ namespace Alone
 			{
 				if (((Vase)item).Full)
 				{
-					((AlonePlayer)AloneGame.Instance.Player).SayText("It is already full.", 2);
+					AloneGame.Instance.Player.SayText("It is already full.", 2);
 				}
 				else
 				{
-					((AnimatedPixEntity)item).Animation.PlaySequence("Full");
+					item.Animation.PlaySequence("Full");
 					item.Name = "Vase of Water";
 					AloneGame.Instance.PlaySound("WaterPour");
 				}

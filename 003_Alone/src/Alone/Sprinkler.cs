@@ -88,9 +88,9 @@ namespace Alone
 			}
 		}
 
-		public override void Update(float secondElapsed)
+		public override void Update(float secondsElapsed)
 		{
-			base.Update(secondElapsed);
+			base.Update(secondsElapsed);
 			if (On)
 			{
 				AloneGame.Instance.PixelParticleSystem.Emit("Water", X, Y, Depth, PixColor.White);

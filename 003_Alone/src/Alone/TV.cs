@@ -122,9 +122,9 @@ namespace Alone
 			PixGame.Instance.PlaySound("Click", Room.Volume);
 		}
 
-		public override void Update(float secondElapsed)
+		public override void Update(float secondsElapsed)
 		{
-			base.Update(secondElapsed);
+			base.Update(secondsElapsed);
 			if (tvSound != null)
 			{
 				tvSound.SetVolume(Room.Volume);

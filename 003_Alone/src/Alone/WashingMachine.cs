@@ -75,7 +75,7 @@ namespace Alone
 		{
 			if (item is Detergent)
 			{
-				((AlonePlayer)AloneGame.Instance.Player).Item = null;
+				AloneGame.Instance.Player.Item = null;
 				PixGame.Instance.PlaySound(item.Sound);
 				AloneGame.Instance.Player.SayText("Good! Ready to wash!", 2);
 				haveDetergent = true;
@@ -86,19 +86,19 @@ namespace Alone
 
 			if (!(item is Pyjamas))
 			{
-				((AlonePlayer)AloneGame.Instance.Player).SayText("Why would I want to\nwash that?", 2);
+				AloneGame.Instance.Player.SayText("Why would I want to\nwash that?", 2);
 				return false;
 			}
 
 			if (((Pyjamas)item).Clean)
 			{
-				((AlonePlayer)AloneGame.Instance.Player).SayText("They are already clean!", 2);
+				AloneGame.Instance.Player.SayText("They are already clean!", 2);
 				return false;
 			}
 
 			if (!haveDetergent)
 			{
-				((AlonePlayer)AloneGame.Instance.Player).SayText("Nope. Not without some\ndetergent in there.", 2);
+				AloneGame.Instance.Player.SayText("Nope. Not without some\ndetergent in there.", 2);
 				return false;
 			}
 
@@ -118,7 +118,7 @@ namespace Alone
 					haveDetergent = false;
 					((Pyjamas)Item).Name = "Clean, Wet Pyjamas";
 					((Pyjamas)Item).Wet = true;
-					((AnimatedPixEntity)Item).Animation.PlaySequence("Clean");
+					Item.Animation.PlaySequence("Clean");
 					Animation.PlaySequence("Closed");
 					operateSound.Stop();
 					operateSound = null;
