@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 1-4 and 10-13: the game run through the real PhoneGameHost.
+    // The game run through the real PhoneGameHost.
     [Collection("Game")]
     public class GameTests
     {
@@ -150,7 +150,7 @@ namespace Alone.Tests
         }
     }
 
-    // Job 13: the phone starts a tombstoned game again with StartupMode Activate, before the first activation (which
+    // The phone starts a tombstoned game again with StartupMode Activate, before the first activation (which
     // MonoGame raises before Initialize and LoadContent). MonoGame can't start its sound again in a process that has
     // closed a Game, so that start runs in a test run of its own, after the "Game" collection, with ALONE_STARTUP_MODE.
     [CollectionDefinition("Tombstone", DisableParallelization = true)]

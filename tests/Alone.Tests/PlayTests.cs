@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 5, 6, 9 and 10: action context, items, the trial gate and the pause menu, through the real PhoneGameHost.
+    // Action context, items, the trial gate and the pause menu, through the real PhoneGameHost.
     [Collection("Game")]
     public class PlayTests
     {

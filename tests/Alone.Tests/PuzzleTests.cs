@@ -5,9 +5,9 @@ using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 7 and 8: each quiet-making puzzle as the code writes it, played in one fresh world, then bed and the ending;
+    // Each quiet-making puzzle as the code writes it, played in one fresh world, then bed and the ending;
     // the lamp, ladder and trapdoor, the remote controlled car and the garage door, which the ending doesn't need, on their own.
-    // The player is placed beside each thing (walking between rooms is the walk test's job) and uses the
+    // The player is placed beside each thing (the walk test walks between rooms) and uses the
     // Interact and Item buttons as a user does.
     [Collection("Game")]
     public class PuzzleTests

@@ -13,14 +13,14 @@ using Xunit;
 
 namespace Alone.Tests
 {
-    // Jobs 14-24: PixelEngine as a library, used the way its callers use it, on the real host's graphics device.
+    // PixelEngine as a library, used the way its callers use it, on the real host's graphics device.
     [Collection("Game")]
-    public class EngineJobTests
+    public class EngineLibraryTests
     {
         private GameFixture fixture;
         private AloneGame game;
 
-        public EngineJobTests(GameFixture fixture)
+        public EngineLibraryTests(GameFixture fixture)
         {
             this.fixture = fixture;
             game = fixture.Game;
