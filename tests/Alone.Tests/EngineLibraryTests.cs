@@ -6,6 +6,7 @@ using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 using PixelEngine;
 using PixelEngine.UI;
@@ -225,6 +226,12 @@ namespace Alone.Tests
             probe.X = 1;
             Assert.True(game.CheckCollision(hollow, probe));
 
+            // New pixels set on an image reach its mask.
+            PixImage changing = PixImageGen.CreateRectangleImage(2, 2, PixColor.White, PixColor.White);
+            PixMask changingMask = new PixMask(changing);
+            changing.SetData(new PixColor[4]);
+            Assert.Equal(new[] { PixColor.Transparent, PixColor.Transparent }, new[] { changing.GetData()[0], changingMask.MaskData[0] });
+
             Rectangle ringBox = new Rectangle(0, 0, 6, 6);
             Assert.False(game.IntersectPixels(ringBox, hollow.Mask, new Rectangle(2, 2, 2, 2)));
             Assert.True(game.IntersectPixels(ringBox, hollow.Mask, new Rectangle(0, 2, 2, 2)));
@@ -285,7 +292,8 @@ namespace Alone.Tests
             HorizontalStack row = new HorizontalStack { Width = 400, Height = 60 };
             row.Children.Add(fixedWidth);
             row.Children.Add(stretched);
-            TouchButton button = new TouchButton("TestButton") { Width = 100, Height = 100, VerticalAlignment = EVerticalAlignment.Center };
+            int presses = 0;
+            TouchButton button = new TouchButton("TestButton") { Width = 100, Height = 100, VerticalAlignment = EVerticalAlignment.Center, PressAction = () => presses++ };
             int clicks = 0;
             TextBlock label = new TextBlock("OK") { HorizontalAlignment = EHorizontalAlignment.Center, VerticalAlignment = EVerticalAlignment.Bottom };
             label.Clicked += (sender, e) => ++clicks > 0;
@@ -302,7 +310,9 @@ namespace Alone.Tests
 
             game.UserInterface.PushActiveInputElement(dock);
             game.UserInterface.HandleTouch(new PixTouch { Position = new Vector2(50, 240), TouchState = EPixTouchState.Pressed });
+            game.UserInterface.HandleTouch(new PixTouch { Position = new Vector2(60, 250), TouchState = EPixTouchState.Pressed, TouchID = 1 });
             Assert.True(PixGameBase.InputManager.IsDown("TestButton"));
+            Assert.Equal(1, presses);
             game.UserInterface.HandleGesture(new PixGesture { Position = new Vector2(400, 476), GestureType = EPixGestureType.Tap });
             Assert.Equal(1, clicks);
             fixture.Touch(400, 476, 0.05f);
@@ -355,6 +365,11 @@ namespace Alone.Tests
             game.Update(1f / 30);
             menu.HandleInput(PixGameBase.InputManager);
             Assert.Equal(2, menu.SelectedIndex);
+            UIMenu hidden = new UIMenu();
+            hidden.Children.Add(new UIElement { Visible = false });
+            System.Threading.Thread next = new System.Threading.Thread(() => hidden.HandleInput(PixGameBase.InputManager)) { IsBackground = true };
+            next.Start();
+            Assert.True(next.Join(5000));
 
             game.UserInterface.RootUIElement = oldRoot;
             game.UserInterface.ActiveInputUIElement = oldInput;
@@ -391,6 +406,7 @@ namespace Alone.Tests
             mouse.UpdateState(new MouseState(5, 6, 0, ButtonState.Pressed, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
             mouse.UpdateState(new MouseState(5, 6, 120, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
             Assert.Equal(new[] { "down 5", "up", "wheel 120" }, events);
+            Assert.Equal(3, PixTouch.FromWP7Touch(new TouchLocation(3, TouchLocationState.Pressed, Vector2.Zero)).TouchID);
 
             PixelEngine.MouseCursor cursor = new PixelEngine.MouseCursor("ArrowLeft", PixColor.Yellow, 2);
             cursor.Update(new MouseState(30, 40, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
@@ -519,6 +535,7 @@ namespace Alone.Tests
             PixSaveState.SetInt("TestLevel", -3);
             PixSaveState.SetFloat("TestVolume", 0.25f);
             PixSaveState.SetString("TestName", "Sam Whitfield");
+            PixSaveState.SetString("TestNone", null);
             PixSaveState.Save();
             PixSaveState.DeleteAll();
             Assert.False(PixSaveState.HasKey("TestLevel"));
@@ -543,6 +560,8 @@ namespace Alone.Tests
         [Fact]
         public void RandomNumbersRepeatFromASeedAndStayInRange()
         {
+            PixRandom zero = new PixRandom(0);
+            Assert.NotEqual(zero.Next(), zero.Next());
             PixRandom a = new PixRandom(7), b = new PixRandom(7);
             for (int i = 0; i < 100; i++)
             {

@@ -107,6 +107,8 @@ namespace PixelEngine
         public void SetData(PixColor[] data)
         {
             texture.SetData(data);
+            if (this.data != null)
+                data.CopyTo(this.data, 0);
         }
     }
 }

@@ -19,12 +19,12 @@ namespace PixelEngine
 
         public void RandomizeSeed()
         {
-            seed = (uint)DateTime.Now.Millisecond;
+            seed = (uint)DateTime.Now.Millisecond + 1;
         }
 
         public void SetSeed(uint newSeed)
         {
-            seed = newSeed;
+            seed = newSeed == 0 ? 1 : newSeed;
         }
 
         public uint GetSeed()

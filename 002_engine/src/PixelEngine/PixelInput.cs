@@ -33,7 +33,7 @@ namespace PixelEngine
                     pixState = EPixTouchState.Released;
                     break;
             }
-            return new PixTouch { Position = touchLocation.Position, TouchState = pixState };
+            return new PixTouch { Position = touchLocation.Position, TouchState = pixState, TouchID = touchLocation.Id };
         }
     }
 

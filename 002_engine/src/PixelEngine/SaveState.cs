@@ -107,7 +107,7 @@ namespace PixelEngine
                     else
                     {
                         Writer.WriteLine("S" + key);
-                        Writer.WriteLine(value.ToString());
+                        Writer.WriteLine(value);
                     }
                 }
             }

@@ -34,7 +34,7 @@ namespace PixelEngine
                 do
                 {
                     SelectIndex(selectedIndex + 1);
-                } while(Children[selectedIndex].Visible == false);
+                } while(Children[selectedIndex].Visible == false && children.Any(child => child.Visible));
             }
 
             if (inputManager.WasPressed("MenuPrevious"))
@@ -42,7 +42,7 @@ namespace PixelEngine
                 do
                 {
                     SelectIndex(selectedIndex - 1);
-                } while (Children[selectedIndex].Visible == false);
+                } while (Children[selectedIndex].Visible == false && children.Any(child => child.Visible));
             }
         }
         public void SelectIndex(int index)

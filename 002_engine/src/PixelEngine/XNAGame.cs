@@ -131,7 +131,7 @@ namespace PixelEngine
             this.IsFixedTimeStep = false;
             if (Microsoft.Devices.Environment.DeviceType == Microsoft.Devices.DeviceType.Device)
             {
-                this.IsFixedTimeStep = false;
+                this.IsFixedTimeStep = true;
                 this.TargetElapsedTime = TimeSpan.FromSeconds(1.0 / 30);
             }
             if (UseGamerServices)

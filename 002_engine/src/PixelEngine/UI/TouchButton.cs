@@ -36,12 +36,13 @@ namespace PixelEngine.UI
             }
 
             Touched();
-            Pressed = true;
 
-            if (!lastPressed)
+            if (!lastPressed && !Pressed)
             {
                 WasPressed();
             }
+
+            Pressed = true;
 
             return true;
         }
