@@ -89,6 +89,11 @@ namespace Alone.Tests
             Assert.True(game.Player.X > startX + 100);
             Assert.True(game.CameraX > startCamera);
             Assert.Equal("FrontYard", RoomName(game.CurrentRoom));
+
+            // A door puts her at the foot of the door it leads to, whatever their heights.
+            Door low = new Door("Door") { Y = 100 };
+            new Door("StairsUp") { OtherDoor = low, DoorSound = null }.Interact(game.Player);
+            Assert.Equal(low.Y + low.Height + PixGame.PixelScale, game.Player.Y + game.Player.Height);
         }
 
         [Fact]

@@ -122,12 +122,16 @@ namespace Alone.Tests
             Assert.Equal(new[] { "Close Fridge", "Take Steak" }, Context());
             fixture.Press("Item");
             InventoryItem steak = player.Item;
+            float steakDepth = steak.Depth;
             Assert.Equal("Steak", steak.Name);
             Assert.Equal(new[] { "Close Fridge", "Put Steak in Fridge" }, Context());
             fixture.Press("Item");
             Assert.Null(player.Item);
+            fixture.Press("Interact");
+            fixture.Press("Interact");
             fixture.Press("Item");
             Assert.Same(steak, player.Item);
+            Assert.Equal(steakDepth, steak.Depth);
 
             fixture.Stand("DiningRoom", 91);
             fixture.Press("Item");

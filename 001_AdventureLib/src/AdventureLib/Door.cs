@@ -67,7 +67,7 @@ namespace AdventureLib
             else if (OtherDoor != null)
             {
                 entity.X = OtherDoor.X;
-                entity.Y = OtherDoor.Y + (Height - entity.Height) + PixGame.PixelScale + DoorEntityYOffset;
+                entity.Y = OtherDoor.Y + (OtherDoor.Height - entity.Height) + PixGame.PixelScale + DoorEntityYOffset;
                 entity.DX = 0;
 
                 if (instantTransport && (entity == AdventureGame.Instance.CameraFocusEntity))

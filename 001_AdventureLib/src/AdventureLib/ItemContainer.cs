@@ -75,6 +75,7 @@ namespace AdventureLib
                 AdventureGame.Instance.Player.SayText("That won't fit!", 2);
                 return false;
             }
+            oldItemDepth = item.Depth;
             if (false == Open)
             {
                 if (force)
@@ -114,7 +115,6 @@ namespace AdventureLib
             Item.Gravity = 0;
             Item.DX = 0;
             Item.DY = 0;
-            oldItemDepth = Item.Depth;
             Item.Depth = ItemDepth;
             Item.X = X + ItemXOffset;
             Item.Y = Y - Item.Height + ItemYOffset;
