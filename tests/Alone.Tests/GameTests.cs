@@ -1,7 +1,8 @@
 using System.Diagnostics;
+using System.Reflection;
 using AdventureLib;
-using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using PixelEngine;
 using Xunit;
 
@@ -157,7 +158,7 @@ namespace Alone.Tests
 
     // The phone starts a tombstoned game again with StartupMode Activate, before the first activation (which
     // MonoGame raises before Initialize and LoadContent). MonoGame can't start its sound again in a process that has
-    // closed a Game, so that start runs in a test run of its own, after the "Game" collection, with ALONE_STARTUP_MODE.
+    // closed a Game, so each fresh start runs in a test run of its own, after the "Game" collection, with ALONE_STARTUP_MODE.
     [CollectionDefinition("Tombstone", DisableParallelization = true)]
     public class TombstoneCollection
     {
@@ -166,20 +167,29 @@ namespace Alone.Tests
     [Collection("Tombstone")]
     public class TombstoneTests
     {
+        // Runs the test again in a test run of its own with the given startup mode; false in that run.
+        private bool RanApart(string test, string startupMode)
+        {
+            if (System.Environment.GetEnvironmentVariable("ALONE_STARTUP_MODE") != null)
+            {
+                return false;
+            }
+            ProcessStartInfo run = new ProcessStartInfo("dotnet", "test \"" + GetType().Assembly.Location + "\" --filter " + test) { RedirectStandardOutput = true };
+            run.Environment["ALONE_STARTUP_MODE"] = startupMode;
+            using (Process process = Process.Start(run))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.True(process.ExitCode == 0 && output.Contains("Passed!"), output);
+            }
+            return true;
+        }
+
         [Fact]
         public void ResumingATombstonedGameRestartsItWithWelcomeBack()
         {
-            if (PhoneApplicationService.Current.StartupMode != StartupMode.Activate)
+            if (RanApart(nameof(ResumingATombstonedGameRestartsItWithWelcomeBack), "Activate"))
             {
-                ProcessStartInfo run = new ProcessStartInfo("dotnet", "test \"" + GetType().Assembly.Location + "\" --filter " +
-                    nameof(ResumingATombstonedGameRestartsItWithWelcomeBack)) { RedirectStandardOutput = true };
-                run.Environment["ALONE_STARTUP_MODE"] = "Activate";
-                using (Process process = Process.Start(run))
-                {
-                    string output = process.StandardOutput.ReadToEnd();
-                    process.WaitForExit();
-                    Assert.True(process.ExitCode == 0 && output.Contains("Passed!"), output);
-                }
                 return;
             }
 
@@ -196,6 +206,32 @@ namespace Alone.Tests
                 host.RunOneFrame();
                 Assert.Equal(0, game.NumPopups);
                 Assert.False(game.Paused);
+            }
+        }
+
+        [Fact]
+        public void BuyingFromThePauseMenuBeforeTheFirstStartThanksThePlayer()
+        {
+            if (RanApart(nameof(BuyingFromThePauseMenuBeforeTheFirstStartThanksThePlayer), "Launch"))
+            {
+                return;
+            }
+
+            using (PhoneGameHost host = new PhoneGameHost())
+            {
+                host.RunOneFrame();
+                AloneGame game = AloneGame.Instance;
+                Assert.Equal("Logo", game.CurrentGameState);
+                PixGameBase.InputManager.AddPressed("PauseGame");
+                host.RunOneFrame();
+                host.RunOneFrame();
+                Assert.IsType<GameMenu>(game.UserInterface.ActiveInputUIElement);
+
+                game.LostControl();
+                Guide.IsTrialMode = false;
+                typeof(PhoneGameHost).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(host, new object[] { host, System.EventArgs.Empty });
+                Assert.False(game.IsTrialMode);
+                Assert.Equal(1, game.NumPopups);
             }
         }
     }

@@ -117,6 +117,7 @@ namespace Alone.Tests
             fixture.Stand("Porch", 114, game.GetRoom("Porch").StartY + 18 * PixGame.PixelScale);
             Use("Item");
             Assert.Null(player.Item);
+            Assert.Equal("Broken", ((SatteliteDish)game.CheckCollision(player, "Interactable")).Animation.CurrentSequence.Name);
             Assert.True(livingRoom.TV.Broken);
             Assert.True(livingRoom.Dad.Sleeping);
 
@@ -163,6 +164,16 @@ namespace Alone.Tests
             Assert.True(clock.Open);
             Use("Interact");
             Assert.False(clock.Ticking);
+        }
+
+        [Fact]
+        public void KittensJumpTowardsATargetOnlyWhenItIsNearOrInTheirRoom()
+        {
+            // She stands far to the left in the bedroom; a kitten in the hallway, on the same floor, jumps either way.
+            fixture.Stand("Bedroom", 5);
+            Kitten kitten = game.Kittens[0];
+            kitten.X = game.GetRoom("Hallway").StartX + 60 * PixGame.PixelScale;
+            Assert.True(fixture.StepUntil(() => kitten.DX > 0, 30));
         }
 
         [Fact]

@@ -564,14 +564,18 @@ namespace Alone
             rateGameItem.Visible = !IsTrialMode;
             ClosePopup();
 
-            Kitchen kitchen = GetRoom("Kitchen") as Kitchen;
-            if (kitchen.Mom.Distracted)
+            // Before the first start there are no rooms yet; they read IsTrialMode when StartGame builds them.
+            if (inGame)
             {
-                kitchen.StairsUp.OpenAction = null;
-            }
+                Kitchen kitchen = GetRoom("Kitchen") as Kitchen;
+                if (kitchen.Mom.Distracted)
+                {
+                    kitchen.StairsUp.OpenAction = null;
+                }
 
-            BackRoomFront backRoomFront = GetRoom("BackRoomFront") as BackRoomFront;
-            backRoomFront.StairsDown.OpenAction = null;
+                BackRoomFront backRoomFront = GetRoom("BackRoomFront") as BackRoomFront;
+                backRoomFront.StairsDown.OpenAction = null;
+            }
 
             pauseMenu.SelectIndex(0);
             ShowPopup("Thank you for your purchase!\n\n" +

@@ -54,7 +54,7 @@ namespace Alone
 
             this.BrotherDoor = new Door();
             this.BrotherDoor.X = StartX + (PixGame.PixelScale * 45);
-            this.BrotherDoor.Y = FloorBack - this.StairsDown.Height;
+            this.BrotherDoor.Y = FloorBack - this.BrotherDoor.Height;
             this.BrotherDoor.InstantTransport = true;
             AddObject(this.BrotherDoor);
 

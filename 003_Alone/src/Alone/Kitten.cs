@@ -88,7 +88,7 @@ namespace Alone
                     {
                         var xDist = target.MidX - MidX;
 
-                        if (xDist < 40 * PixGame.PixelScale || Room == target.Room)
+                        if (Math.Abs(xDist) < 40 * PixGame.PixelScale || Room == target.Room)
                         {
                             jumpRight = xDist > 0;
                             break;

@@ -30,7 +30,7 @@ namespace Alone
 
             SimpleObject fence2 = new SimpleObject("FrontFence");
             fence2.X = EndX - PixGame.PixelScale;
-            fence2.Y = EndY - fence.Height;
+            fence2.Y = EndY - fence2.Height;
             AddObject(fence2);
 
             Door = new Door();

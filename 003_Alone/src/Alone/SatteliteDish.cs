@@ -59,6 +59,7 @@ namespace Alone
 			{
 				AloneGame.Instance.Player.Item = null;
 				broken = true;
+				Animation.PlaySequence("Broken");
 				PixGame.Instance.PlaySound("SatteliteBreak");
 
 				Spark();
